@@ -1,0 +1,7 @@
+public class ArgumentException : System.SystemException
+{
+    public ArgumentException(string message) : base(message)
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AutoDestroy : MonoBehaviour {
+	void OnBecameInvisible(){
+		Destroy(gameObject);
+	}
+}

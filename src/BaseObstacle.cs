@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BaseObstacle : MonoBehaviour {
+	
+	void OnBecameInvisible() {
+        Destroy(gameObject);
+    }
+   
+}
