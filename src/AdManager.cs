@@ -1,6 +1,5 @@
 using LitJson;
 using UnityEngine;
-using ZeusSDK;
 
 public class AdManager {
     private static AdManager _instance;
@@ -40,7 +39,7 @@ public class AdManager {
 
     private int close_banner_count = 0;
 
-    public bool hasRewardVideo { get { return ZeusSDK.ZeusSDK.hasAwardVideoAD(AD_REVIVE) != 0; } }
+    public bool hasRewardVideo { get { return ZeusSDK.hasAwardVideoAD(AD_REVIVE) != 0; } }
 
     public bool hasReviveTime {
         get {
@@ -61,7 +60,7 @@ public class AdManager {
         }
         isInited = true;
 
-        ZeusSDK.ZeusSDK.Init();
+        ZeusSDK.Init();
 
         ZeusCallback.Instance.onZeusInited.AddListener(OnZeusAdInited);
         ZeusCallback.Instance.onAresAdReward.AddListener(OnZeusAdReaward);
@@ -77,11 +76,11 @@ public class AdManager {
     }
 
     public void showRewardVideo() {
-        if (ZeusSDK.ZeusSDK.includeAD() && hasRewardVideo) {
+        if (ZeusSDK.includeAD() && hasRewardVideo) {
             if (Application.internetReachability == NetworkReachability.NotReachable) {
                 DirectGiveGift();
             } else {
-                ZeusSDK.ZeusSDK.openAwardVideoAD(AD_REVIVE);
+                ZeusSDK.openAwardVideoAD(AD_REVIVE);
             }
         } else {
             DirectGiveGift();
@@ -103,16 +102,16 @@ public class AdManager {
     }
 
     void OnZeusPay(string result) {
-        ZeusSDK.ZeusSDK.isPurchasing = false;
+        ZeusSDK.isPurchasing = false;
         if (!string.IsNullOrEmpty(result)) {
             FMsg msg = JsonMapper.ToObject<FMsg>(result);
-            ZeusSDK.ZeusSDK.PaySdkErrorCode error = (ZeusSDK.ZeusSDK.PaySdkErrorCode)msg.errcode;
-            if (error == ZeusSDK.ZeusSDK.PaySdkErrorCode.pay_success) {
-                ZeusSDK.ZeusSDK.FPay fpay = JsonMapper.ToObject<ZeusSDK.ZeusSDK.FPay>(msg.errmsg);
+            ZeusSDK.PaySdkErrorCode error = (ZeusSDK.PaySdkErrorCode)msg.errcode;
+            if (error == ZeusSDK.PaySdkErrorCode.pay_success) {
+                ZeusSDK.FPay fpay = JsonMapper.ToObject<ZeusSDK.FPay>(msg.errmsg);
                 if (fpay != null) {
                     Debug.Log("player purchased " + msg.errmsg);
                     GameConfig.EProduct e;
-                    ZeusSDK.ZeusSDK.FProduct product = GameConfig.GetProduct(fpay.productId, out e);
+                    ZeusSDK.FProduct product = GameConfig.GetProduct(fpay.productId, out e);
                     if (product != null && e != GameConfig.EProduct.max) {
                         if (e == GameConfig.EProduct.removeAd) {
                             Submit.RemoveAds();
@@ -126,14 +125,14 @@ public class AdManager {
             }
         }
 
-        ZeusSDK.ZeusSDK.isPurchasing = false;
+        ZeusSDK.isPurchasing = false;
     }
 
     private void OnZeusCheckPay(string result) {
         if (!string.IsNullOrEmpty(result)) {
             FMsg msg = JsonMapper.ToObject<FMsg>(result);
-            ZeusSDK.ZeusSDK.PaySdkErrorCode error = (ZeusSDK.ZeusSDK.PaySdkErrorCode)msg.errcode;
-            if (error == ZeusSDK.ZeusSDK.PaySdkErrorCode.pay_success) {
+            ZeusSDK.PaySdkErrorCode error = (ZeusSDK.PaySdkErrorCode)msg.errcode;
+            if (error == ZeusSDK.PaySdkErrorCode.pay_success) {
                 string productId = msg.errmsg;
                 Debug.Log("checked product " + msg.errmsg);
             }
@@ -141,7 +140,7 @@ public class AdManager {
     }
 
     private void OnPlayerGotoMarket(string result) {
-        ZeusSDK.ZeusSDK.isGotoMarket = false;
+        ZeusSDK.isGotoMarket = false;
     }
 
     private void OnPlayerUsedCDKey(string result) {
@@ -150,7 +149,7 @@ public class AdManager {
             if (msg.errcode == 0) {
                 string productId = msg.errmsg;
                 GameConfig.EProduct e;
-                ZeusSDK.ZeusSDK.FProduct product = GameConfig.GetProduct(productId, out e);
+                ZeusSDK.FProduct product = GameConfig.GetProduct(productId, out e);
                 if (product != null && e == GameConfig.EProduct.useCDKey) {
                     IncreaseRevive(product.num);
                 }
@@ -164,7 +163,7 @@ public class AdManager {
         if (!string.IsNullOrEmpty(result)) {
             FMsg msg = JsonMapper.ToObject<FMsg>(result);
             if (msg.errcode == 0) {
-                bHasNativeAd = ZeusSDK.ZeusSDK.hasNativeAd(NATIVE_AD_DEFEAT);
+                bHasNativeAd = ZeusSDK.hasNativeAd(NATIVE_AD_DEFEAT);
 
                 bool bHasVideo = hasRewardVideo;
             } else {
@@ -222,9 +221,9 @@ public class AdManager {
         int count = SaveLoadManager.getLevelSuccess();
         count++;
         if (count >= INTERSTITIAL_SUCCESS_INTERNAL) {
-            if (ZeusSDK.ZeusSDK.includeAD()) {
+            if (ZeusSDK.includeAD()) {
                 count = 0; SaveLoadManager.setLevelSuccess(count);
-                ZeusSDK.ZeusSDK.showIntersitialVideoAD(AD_PASS_LEVEL);
+                ZeusSDK.showIntersitialVideoAD(AD_PASS_LEVEL);
             } else {
                 Debug.Log("Can not play success interstitial ad");
             }
@@ -240,9 +239,9 @@ public class AdManager {
         int count = SaveLoadManager.getLevelSuccess();
         count++;
         if (count >= INTERSTITIAL_DEFEAT_INTERNAL) {
-            if (ZeusSDK.ZeusSDK.includeAD()) {
+            if (ZeusSDK.includeAD()) {
                 count = 0; SaveLoadManager.setLevelDefeat(count);
-                ZeusSDK.ZeusSDK.showIntersitialVideoAD(AD_LEVEL_DEFEAT);
+                ZeusSDK.showIntersitialVideoAD(AD_LEVEL_DEFEAT);
             } else {
                 Debug.Log("Can not play defeat interstitial ad ");
             }
@@ -252,38 +251,38 @@ public class AdManager {
     }
 
     public void ShowNoActionInterstitial() {
-        if (ZeusSDK.ZeusSDK.includeAD() && ZeusSDK.ZeusSDK.hasInterstitialAd(AD_NO_ACTION)) {
-            ZeusSDK.ZeusSDK.openInterstitialAD(AD_NO_ACTION);
+        if (ZeusSDK.includeAD() && ZeusSDK.hasInterstitialAd(AD_NO_ACTION)) {
+            ZeusSDK.openInterstitialAD(AD_NO_ACTION);
         } else {
             Debug.Log("Can not play no action interstitial ad");
         }
     }
 
     public void ShowBanner() {
-        if (ZeusSDK.ZeusSDK.includeAD()) {
-            ZeusSDK.ZeusSDK.showBannerAd(AD_BANNER, true);
+        if (ZeusSDK.includeAD()) {
+            ZeusSDK.showBannerAd(AD_BANNER, true);
         }
     }
 
     public void CloseBanner() {
-        if (ZeusSDK.ZeusSDK.includeAD()) {
-            ZeusSDK.ZeusSDK.closeBannerAD();
+        if (ZeusSDK.includeAD()) {
+            ZeusSDK.closeBannerAD();
         }
     }
 
     public void ShowNativeAd(int x, int y, int width, int height) {
         if (!bHasNativeAd) {
-            bHasNativeAd = ZeusSDK.ZeusSDK.hasNativeAd(NATIVE_AD_DEFEAT);
+            bHasNativeAd = ZeusSDK.hasNativeAd(NATIVE_AD_DEFEAT);
             return;
         }
-        if (ZeusSDK.ZeusSDK.includeAD() && bHasNativeAd) {
-            ZeusSDK.ZeusSDK.showNativeAd(NATIVE_AD_DEFEAT, x, y, width, height);
+        if (ZeusSDK.includeAD() && bHasNativeAd) {
+            ZeusSDK.showNativeAd(NATIVE_AD_DEFEAT, x, y, width, height);
         }
     }
 
     public void HideNativeAd() {
-        if (ZeusSDK.ZeusSDK.includeAD() && bHasNativeAd) {
-            ZeusSDK.ZeusSDK.hideNativeAd();
+        if (ZeusSDK.includeAD() && bHasNativeAd) {
+            ZeusSDK.hideNativeAd();
         }
     }
     // zeus ad end
