@@ -13,7 +13,8 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+        // Like Unity, a listener's exception is logged and the others still run.
+        public void Invoke() { foreach (var l in listeners.ToArray()) try { l(); } catch (System.Exception e) { Debug.LogException(e); } }
     }
 
     public class UnityEvent<T0>
@@ -22,7 +23,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
         public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke(T0 arg0) { foreach (var l in listeners.ToArray()) l(arg0); }
+        public void Invoke(T0 arg0) { foreach (var l in listeners.ToArray()) try { l(arg0); } catch (System.Exception e) { Debug.LogException(e); } }
     }
 }
 
