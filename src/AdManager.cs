@@ -236,7 +236,7 @@ public class AdManager {
 
     public void ShowDefeatInterstitial() {
 
-        int count = SaveLoadManager.getLevelSuccess();
+        int count = SaveLoadManager.getLevelDefeat();
         count++;
         if (count >= INTERSTITIAL_DEFEAT_INTERNAL) {
             if (ZeusSDK.includeAD()) {

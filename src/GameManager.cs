@@ -272,7 +272,7 @@ public class GameManager : MonoBehaviour
     public void resetGame(bool isContinue = false)
     {
         AudioManager.instance.PlayBGMusic(AudioManager.EBGMusic.general, true);
-        RateManager.isCooledDown();
+        if (RateManager.isCooledDown()) rateManager.gameObject.SetActive(true);
 
         if (isContinue)
         {

@@ -48,11 +48,11 @@ namespace UnityEngine
             }
             inFixedStep = false;
             ForEachBehaviour(b => Call(b, "Update"));
-            ForEachBehaviour(b => { RunInvokes(b); RunCoroutines(b, false); });
+            ForEachBehaviour(b => { RunInvokes(b); RunCoroutines(b, false); }, true);
             ForEachBehaviour(b => Call(b, "LateUpdate"));
             guiLabels.Clear();
             ForEachBehaviour(b => Call(b, "OnGUI"));
-            ForEachBehaviour(b => RunCoroutines(b, true));
+            ForEachBehaviour(b => RunCoroutines(b, true), true);
             while (destroyQueue.Count > 0)
             {
                 var o = destroyQueue[0];
@@ -71,11 +71,13 @@ namespace UnityEngine
         public static void UnitySendMessage(string objectName, string methodName, string message) =>
             messages.Add((objectName, methodName, message));
 
-        // Contacts that a physics solver would find: both sides get OnCollisionEnter.
+        // Contacts that a physics solver would find: both sides get OnCollisionEnter. relativeVelocity is
+        // a's velocity relative to b; as in Unity, each side's Collision.relativeVelocity is the other's
+        // velocity relative to its own.
         public static void Collide(GameObject a, GameObject b, Vector3 relativeVelocity)
         {
-            Send(a, "OnCollisionEnter", new Collision(b, relativeVelocity));
-            Send(b, "OnCollisionEnter", new Collision(a, -relativeVelocity));
+            Send(a, "OnCollisionEnter", new Collision(b, -relativeVelocity));
+            Send(b, "OnCollisionEnter", new Collision(a, relativeVelocity));
         }
 
         // WHO enters (or leaves) the trigger of another object: both sides get the message.
@@ -89,20 +91,22 @@ namespace UnityEngine
             }
         }
 
+        // As in Unity, contact and trigger messages reach disabled behaviours too.
         static void Send(GameObject target, string method, object arg)
         {
             if (target == null || !target.activeInHierarchy) return;
             foreach (var b in target.components.OfType<MonoBehaviour>().ToArray())
-                if (b.enabled && !b.destroyed) Call(b, method, arg);
+                if (!b.destroyed) Call(b, method, arg);
         }
 
         static IEnumerable<T> Live<T>() where T : Component =>
             objects.ToArray().Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components.OfType<T>().ToArray()).Where(c => !c.destroyed);
 
-        static void ForEachBehaviour(Action<MonoBehaviour> act)
+        // Coroutines and Invokes (all) run on a disabled behaviour too, as in Unity; messages do not.
+        static void ForEachBehaviour(Action<MonoBehaviour> act, bool all = false)
         {
             foreach (var b in Live<MonoBehaviour>().OrderBy(b => b.order).ToArray())
-                if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) act(b);
+                if ((all || b.started && b.enabled) && !b.destroyed && b.gameObject.activeInHierarchy) act(b);
         }
 
         static void StartPending()

@@ -69,7 +69,8 @@ namespace UnityEngine
 
         public static readonly List<string> openedUrls = new List<string>();
         public static void OpenURL(string url) { openedUrls.Add(url); Console.WriteLine("[url] " + url); }
-        public static void Quit() => Host.quitRequested = true;
+        // As Unity does on quitting, PlayerPrefs are written to disk.
+        public static void Quit() { PlayerPrefs.Save(); Host.quitRequested = true; }
     }
 
     // The project's settings files (ProjectSettings/*.asset next to the game), read once.
