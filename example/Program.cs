@@ -1,8 +1,10 @@
 // The host's part: the phone and Unity. Loads the boot scene, registers SampleScene, steps frames of
 // 1/50 s and reads commands from standard input, printing a status line after each.
 using System;
+using System.Collections;
 using System.Globalization;
 using System.Linq;
+using com.utility.zeus;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -125,8 +127,24 @@ public class Runner
 
 public static class Program
 {
+    // Settings of the phone and the SDK for a run, from the environment: SDK_includeAd, SDK_rewardVideo,
+    // SDK_interstitialAvailable, SDK_nativeAdAvailable, SDK_channel, SDK_switch_<key>, DEBUG_BUILD.
+    static void Configure()
+    {
+        foreach (var name in new[] { "includeAd", "rewardVideo", "interstitialAvailable", "nativeAdAvailable", "channel" })
+            if (Environment.GetEnvironmentVariable("SDK_" + name) is string value)
+            {
+                var field = typeof(AresAdInterface).GetField(name);
+                field.SetValue(null, Convert.ChangeType(value, field.FieldType, CultureInfo.InvariantCulture));
+            }
+        foreach (DictionaryEntry e in Environment.GetEnvironmentVariables())
+            if (((string)e.Key).StartsWith("SDK_switch_")) AresAdInterface.switches[((string)e.Key).Substring(11)] = bool.Parse((string)e.Value);
+        if (Environment.GetEnvironmentVariable("DEBUG_BUILD") is string debug) Debug.isDebugBuild = bool.Parse(debug);
+    }
+
     public static void Main()
     {
+        Configure();
         var runner = new Runner();
         runner.Wait(Runner.Frame);
         Console.WriteLine(runner.Status());
