@@ -6,22 +6,16 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum Ease
-    {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce
-    }
+    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     public delegate void TweenCallback();
 
     public class Tweener
     {
         readonly UnityEngine.Object target;
-        readonly Action<float> apply; // 0 = start value, 1 = end value; beyond 1 for incremental loops and overshooting eases
+        readonly Action<float> apply; // 0 = start value, 1 = end value
         readonly float duration;
         Ease ease = Ease.OutQuad;
         float delay, delayLeft;
@@ -117,8 +111,7 @@ namespace DG.Tweening
             int loop = Math.Min((int)Math.Floor(progress), LoopCount - 1);
             float t = Math.Clamp(progress - loop, 0f, 1f);
             if (loopType == LoopType.Yoyo && (loop & 1) == 1) t = 1 - t;
-            float v = Evaluate(ease, t);
-            apply(loopType == LoopType.Incremental ? loop + v : v);
+            apply(Evaluate(ease, t));
         }
 
         static void Invoke(TweenCallback cb)
@@ -127,55 +120,13 @@ namespace DG.Tweening
             try { cb(); } catch (Exception e) { Debug.LogError("Tween callback: " + e); }
         }
 
-        const float Back = 1.70158f;
-
-        static float Evaluate(Ease e, float t)
+        static float Evaluate(Ease e, float t) => e switch
         {
-            switch (e)
-            {
-                case Ease.InSine: case Ease.InQuad: case Ease.InCubic: case Ease.InQuart: case Ease.InQuint:
-                case Ease.InExpo: case Ease.InCirc: case Ease.InElastic: case Ease.InBack: case Ease.InBounce:
-                    return In(e, t);
-                case Ease.OutSine: case Ease.OutQuad: case Ease.OutCubic: case Ease.OutQuart: case Ease.OutQuint:
-                case Ease.OutExpo: case Ease.OutCirc: case Ease.OutElastic: case Ease.OutBack: case Ease.OutBounce:
-                    return 1 - In(e - 1, 1 - t);
-                case Ease.InOutSine: case Ease.InOutQuad: case Ease.InOutCubic: case Ease.InOutQuart: case Ease.InOutQuint:
-                case Ease.InOutExpo: case Ease.InOutCirc: case Ease.InOutElastic: case Ease.InOutBack: case Ease.InOutBounce:
-                    return t < 0.5f ? In(e - 2, 2 * t) / 2 : 1 - In(e - 2, 2 - 2 * t) / 2;
-                default:
-                    return t;
-            }
-        }
-
-        // The "In" curve of each family; Out and InOut are built from it by mirroring.
-        static float In(Ease e, float t)
-        {
-            switch (e)
-            {
-                case Ease.InSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.InQuad: return t * t;
-                case Ease.InCubic: return t * t * t;
-                case Ease.InQuart: return t * t * t * t;
-                case Ease.InQuint: return t * t * t * t * t;
-                case Ease.InExpo: return t <= 0 ? 0 : (float)Math.Pow(2, 10 * (t - 1));
-                case Ease.InCirc: return 1 - (float)Math.Sqrt(Math.Max(0, 1 - t * t));
-                case Ease.InElastic:
-                    if (t <= 0 || t >= 1) return t;
-                    return -(float)(Math.Pow(2, 10 * (t - 1)) * Math.Sin((t - 1.075) * (2 * Math.PI) / 0.3));
-                case Ease.InBack: return t * t * ((Back + 1) * t - Back);
-                case Ease.InBounce: return 1 - OutBounce(1 - t);
-                default: return t;
-            }
-        }
-
-        static float OutBounce(float t)
-        {
-            const float n = 7.5625f, d = 2.75f;
-            if (t < 1 / d) return n * t * t;
-            if (t < 2 / d) { t -= 1.5f / d; return n * t * t + 0.75f; }
-            if (t < 2.5f / d) { t -= 2.25f / d; return n * t * t + 0.9375f; }
-            t -= 2.625f / d; return n * t * t + 0.984375f;
-        }
+            Ease.InQuad => t * t,
+            Ease.OutQuad => t * (2 - t),
+            Ease.InOutQuad => t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t),
+            _ => t,
+        };
     }
 
     internal class TweenDriver : MonoBehaviour
