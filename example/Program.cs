@@ -2,6 +2,7 @@
 // 1/50 s and reads commands from standard input, printing a status line after each.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using com.utility.zeus;
@@ -29,13 +30,16 @@ public class Runner
 
     static GameObject Ball => GameManager.instance?.levelGenerator.playerController.gameObject;
 
+    // The active objects named or tagged NAME.
+    static IEnumerable<GameObject> Named(string name) =>
+        Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name || g.CompareTag(name));
+
     // The nearest active object named or tagged NAME to WHO.
     static GameObject Nearest(string name, GameObject who) =>
-        Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
-            .Where(g => g != who && (g.name == name || g.CompareTag(name)))
+        Named(name).Where(g => g != who)
             .OrderBy(g => (g.transform.position - who.transform.position).sqrMagnitude).FirstOrDefault();
 
-    static GameObject Who(string[] args) => args.Length > 2 ? Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == args[2] || g.CompareTag(args[2])) : Ball;
+    static GameObject Who(string[] args) => args.Length > 2 ? Named(args[2]).FirstOrDefault() : Ball;
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 

@@ -71,11 +71,11 @@ public class CameraShaker : MonoBehaviour
             var s = cameraShakeInstances[i];
             Vector3 n = s.Step(dt);
             if (s.IsFinished) { cameraShakeInstances.RemoveAt(i); continue; }
-            pos += Mul(n, s.PositionInfluence);
-            rot += Mul(n, s.RotationInfluence);
+            pos += Vector3.Scale(n, s.PositionInfluence);
+            rot += Vector3.Scale(n, s.RotationInfluence);
         }
-        if (!Same(pos, lastPosOffset)) transform.localPosition += pos - lastPosOffset;
-        if (!Same(rot, lastRotOffset)) transform.localEulerAngles += rot - lastRotOffset;
+        if (!pos.Equals(lastPosOffset)) transform.localPosition += pos - lastPosOffset;
+        if (!rot.Equals(lastRotOffset)) transform.localEulerAngles += rot - lastRotOffset;
         lastPosOffset = pos;
         lastRotOffset = rot;
     }
@@ -84,7 +84,4 @@ public class CameraShaker : MonoBehaviour
     {
         if (Instance == this) Instance = null;
     }
-
-    static bool Same(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
-    static Vector3 Mul(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 }

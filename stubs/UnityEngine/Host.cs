@@ -38,21 +38,22 @@ namespace UnityEngine
             foreach (var (obj, method, message) in delivered) GameObject.Find(obj)?.SendMessage(method, message);
             if (sceneToLoad != null) LoadScene();
             StartPending();
+            var behaviours = Live<MonoBehaviour>().OrderBy(b => b.order).ToArray();
             fixedAccumulator += Time.frameDelta;
             inFixedStep = true;
             while (Time.timeScale > 0 && fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
-                ForEachBehaviour(b => Call(b, "FixedUpdate"));
+                ForEachBehaviour(behaviours, b => Call(b, "FixedUpdate"));
                 foreach (var rb in Live<Rigidbody>()) rb.Integrate(Time.fixedDeltaTime);
             }
             inFixedStep = false;
-            ForEachBehaviour(b => Call(b, "Update"));
-            ForEachBehaviour(b => { RunInvokes(b); RunCoroutines(b, false); }, true);
-            ForEachBehaviour(b => Call(b, "LateUpdate"));
+            ForEachBehaviour(behaviours, b => Call(b, "Update"));
+            ForEachBehaviour(behaviours, b => { RunInvokes(b); RunCoroutines(b, false); }, true);
+            ForEachBehaviour(behaviours, b => Call(b, "LateUpdate"));
             guiLabels.Clear();
-            ForEachBehaviour(b => Call(b, "OnGUI"));
-            ForEachBehaviour(b => RunCoroutines(b, true), true);
+            ForEachBehaviour(behaviours, b => Call(b, "OnGUI"));
+            ForEachBehaviour(behaviours, b => RunCoroutines(b, true), true);
             while (destroyQueue.Count > 0)
             {
                 var o = destroyQueue[0];
@@ -102,10 +103,12 @@ namespace UnityEngine
         static IEnumerable<T> Live<T>() where T : Component =>
             objects.ToArray().Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components.OfType<T>().ToArray()).Where(c => !c.destroyed);
 
-        // Coroutines and Invokes (all) run on a disabled behaviour too, as in Unity; messages do not.
-        static void ForEachBehaviour(Action<MonoBehaviour> act, bool all = false)
+        // The frame's behaviours, in creation order, taken once after Start: those destroyed or deactivated
+        // since are skipped. Coroutines and Invokes (all) run on a disabled behaviour too, as in Unity;
+        // messages do not.
+        static void ForEachBehaviour(MonoBehaviour[] behaviours, Action<MonoBehaviour> act, bool all = false)
         {
-            foreach (var b in Live<MonoBehaviour>().OrderBy(b => b.order).ToArray())
+            foreach (var b in behaviours)
                 if ((all || b.started && b.enabled) && !b.destroyed && b.gameObject.activeInHierarchy) act(b);
         }
 

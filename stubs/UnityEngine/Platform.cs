@@ -94,8 +94,9 @@ namespace UnityEngine
 
         static readonly string[] builtInTags = { "Untagged", "Respawn", "Finish", "EditorOnly", "MainCamera", "Player", "GameController" };
         internal static bool HasTag(string tag) => builtInTags.Contains(tag) || (tags ??= List("TagManager.asset", "tags")).Contains(tag);
-        internal static int Layer(string name) => string.IsNullOrEmpty(name) ? -1 : (layers ??= List("TagManager.asset", "layers")).IndexOf(name);
-        internal static string LayerName(int layer) => layer >= 0 && layer < (layers ??= List("TagManager.asset", "layers")).Count ? layers[layer] : "";
+        static List<string> Layers => layers ??= List("TagManager.asset", "layers");
+        internal static int Layer(string name) => string.IsNullOrEmpty(name) ? -1 : Layers.IndexOf(name);
+        internal static string LayerName(int layer) => layer >= 0 && layer < Layers.Count ? Layers[layer] : "";
     }
 
     public struct LayerMask
@@ -114,7 +115,7 @@ namespace UnityEngine
             : new Dictionary<string, string>();
 
         static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\n", "\\n");
-        static string Unescape(string s) => s.Replace("\\n", "\n").Replace("\\\\", "\\");
+        static string Unescape(string s) => System.Text.RegularExpressions.Regex.Replace(s, @"\\(.)", m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value);
 
         public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => Prefs.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
