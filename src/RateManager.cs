@@ -23,6 +23,7 @@ public class RateManager : MonoBehaviour
 	public void CloseAndroidPopup()
 	{
 		SaveLoadManager.setRateStatus(1);
+		setLastDate();
 		GameManager.instance.uiManager.SwapRatePopupObjects(false);
 	}
 

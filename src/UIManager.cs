@@ -349,7 +349,7 @@ public class UIManager : MonoBehaviour
 	{
 		fillRate = alreadyFilled;
 		imgs.img_bar.fillAmount = alreadyFilled;
-		txts.txt_score.text = (Mathf.FloorToInt(fillRate * 100f) + SaveLoadManager.getCurrentScore()).ToString();
+		txts.txt_score.text = (Mathf.FloorToInt(fillRate * max_Y) + SaveLoadManager.getCurrentScore()).ToString();
 	}
 
 	public void set25LineHeight(float height, float width)
@@ -458,7 +458,7 @@ public class UIManager : MonoBehaviour
 
 	public void SetBestScoreTextVal()
 	{
-		int num = Mathf.FloorToInt(fillRate * 100f) + SaveLoadManager.getCurrentScore();
+		int num = Mathf.FloorToInt(fillRate * max_Y) + SaveLoadManager.getCurrentScore();
 		int num2 = SaveLoadManager.getBestRecordScore();
 		num2 = ((num2 < num) ? num : num2);
 		SaveLoadManager.setBestRecordScore(num2);

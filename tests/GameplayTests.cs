@@ -184,6 +184,7 @@ public class GameplayTests : GameTest
         Assert.True(UI.panels.pnl_restart.activeSelf);
         Assert.False(UI.panels.pnl_continue.activeSelf);
         Assert.True(SaveLoadManager.getBestRecordScore() > 0);
+        Assert.Equal(UI.txts.txt_score.text, SaveLoadManager.getBestRecordScore().ToString());
         Assert.Equal("BEST RECORD:" + SaveLoadManager.getBestRecordScore(), UI.txts.txt_restartBest.text);
 
         Run("click btn_restart", "wait 1");
@@ -237,6 +238,7 @@ public class GameplayTests : GameTest
         Run("wait 2");
         Assert.Equal("8", UI.txts.txt_timer.text);
         var fill = UI.imgs.img_bar.fillAmount;
+        var score = UI.txts.txt_score.text;
         var line = LevelGenerator.gameOverLine;
 
         Run("click btn_continue", "wait 0.5");
@@ -244,6 +246,7 @@ public class GameplayTests : GameTest
         Assert.True(GameManager.isContinueUsed && GameManager.isReady);
         Assert.False(UI.panels.pnl_continue.activeSelf);
         Assert.Equal(fill, UI.imgs.img_bar.fillAmount);
+        Assert.Equal(score, UI.txts.txt_score.text);
         var blocks = Game.levelGenerator.transform.Cast<Transform>().Where(t => t.name != "0").ToList();
         Assert.All(blocks, t => Assert.True(int.Parse(t.name) < line));
         var floor = Row("0").Single();

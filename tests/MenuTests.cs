@@ -229,6 +229,12 @@ public class MenuTests : GameTest
         Run("click btn_close");
         Assert.False(popup.activeSelf);
         Assert.Equal(1, SaveLoadManager.getRateStatus());
+
+        Run("tap", "wait 0.5", "hit Enemy", "wait 2", "click btn_noThanks", "wait 1");
+        Assert.False(popup.activeSelf);
+        PlayerPrefs.SetInt("lvl", 10);
+        Run("tap", "wait 0.5", "hit Enemy", "wait 2", "click btn_noThanks", "wait 1");
+        Assert.True(popup.activeSelf);
     }
 
     // 19: the cool-down rule behind the popup
