@@ -159,5 +159,6 @@ public static class Program
             Console.WriteLine(runner.Status());
             if (!goOn) break;
         }
+        PlayerPrefs.Save();
     }
 }

@@ -1,5 +1,5 @@
 // Test helpers: each test starts the game the way the example does, on a fresh engine, fresh game
-// statics and a PlayerPrefs folder of its own.
+// statics, English unless it sets its own language and a PlayerPrefs folder of its own.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,6 +44,7 @@ public abstract class GameTest : IDisposable
     {
         ResetStatics();
         Application.persistentDataPath = prefsDir;
+        Application.systemLanguage = SystemLanguage.English;
     }
 
     // Starts the game and lets it run for a second: level 1 is built and ready to play.

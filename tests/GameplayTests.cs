@@ -368,6 +368,9 @@ public class GameplayTests : GameTest
         Assert.True(moved[0].x != 0 && moved[0].y == 0);
         Assert.True(moved[1].x != 0 && moved[1].y != 0);
         Assert.True(moved[2].x != 0 && moved[2].y != 0);
+        var turn = motions[2].transform.rotation;
+        Run("wait 0.5");
+        Assert.True(Mathf.Abs(Quaternion.Dot(turn, motions[2].transform.rotation)) < 0.99f);
 
         var floor = new GameObject("floor") { tag = "Floor" };
         Host.Collide(floor, motions[1].gameObject, Vector3.zero);

@@ -65,13 +65,17 @@ public class MenuTests : GameTest
         Boot();
         Run("click btn_noAds", "wait 0.1", "click btn_noAds", "wait 0.1");
         Assert.Equal(2, Sdk("pay 1 6 1 "));
+        UI.btns.btn_noAds.onClick.Invoke();
+        UI.btns.btn_noAds.onClick.Invoke();
+        Run("wait 0.1");
+        Assert.Equal(3, Sdk("pay 1 6 1 "));
         Assert.False(ZeusSDK.isPurchasing);
         Assert.False(SaveLoadManager.hasNoAds());
         Assert.True(UI.btns.btn_noAds.gameObject.activeSelf);
 
         AresAdInterface.switches["pay_estimate"] = false;
         Run("click btn_noAds");
-        Assert.Equal(2, Sdk("pay "));
+        Assert.Equal(3, Sdk("pay "));
         Assert.True(UI.tips.root.activeSelf);
         Assert.Equal(LocalizationManager.PayNotEnable, UI.tips.txt.text);
     }
@@ -124,8 +128,13 @@ public class MenuTests : GameTest
         Run("wait 2");
         Assert.Equal(3, Sdk("openBannerADBottom"));
 
-        Run("sdk onAresAdClosed main", "sdk onAresAdClosed main", "wait 200");
+        Run("sdk onAresAdClosed main", "wait 119");
         Assert.Equal(3, Sdk("openBannerADBottom"));
+        Run("wait 2");
+        Assert.Equal(4, Sdk("openBannerADBottom"));
+
+        Run("sdk onAresAdClosed main", "wait 200");
+        Assert.Equal(4, Sdk("openBannerADBottom"));
     }
 
     // 17
@@ -366,6 +375,7 @@ public class MenuTests : GameTest
 
     // 25
     [Theory]
+    [InlineData(SystemLanguage.ChineseSimplified, "欢迎进入游戏", "关卡 1", "滑动开始\n避开不同色的障碍", "继续", "不用了, 谢谢", "是否继续 ?", "最佳记录：0")]
     [InlineData(SystemLanguage.ChineseTraditional, "欢迎进入游戏", "关卡 1", "滑动开始\n避开不同色的障碍", "继续", "不用了, 谢谢", "是否继续 ?", "最佳记录：0")]
     [InlineData(SystemLanguage.French, "Welcome to game", "STAGE 1", "swipe to start", "CONTINUE", "No, Thanks!", "CONTINUE ?", "BEST RECORD：0")]
     public void TextsFollowTheSystemLanguage(SystemLanguage language, string welcome, string stage, string swipe, string cont, string noThanks, string question, string best)

@@ -198,7 +198,10 @@ namespace UnityEngine
             while (!c.done)
             {
                 var routine = c.routines.Peek();
-                if (!routine.MoveNext())
+                bool more;
+                try { more = routine.MoveNext(); }
+                catch (Exception e) { Debug.LogException(e); c.done = true; return; }
+                if (!more)
                 {
                     c.routines.Pop();
                     if (c.routines.Count == 0) c.done = true;

@@ -38,7 +38,8 @@ namespace UnityEngine
 
         internal void Integrate(float dt)
         {
-            if (moveTarget is Vector3 target) { position = target; moveTarget = null; return; }
+            bool moved = moveTarget.HasValue;
+            if (moved) { position = moveTarget.Value; moveTarget = null; }
             if (isKinematic) return;
             velocity *= Mathf.Clamp01(1f - drag * dt);
             angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
@@ -46,7 +47,7 @@ namespace UnityEngine
             if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) step.x = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) step.y = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) step.z = 0;
-            position += step;
+            if (!moved) position += step;
             if ((constraints & RigidbodyConstraints.FreezeRotation) == 0 && angularVelocity.sqrMagnitude > 0)
                 transform.rotation = Quaternion.Euler(angularVelocity * (dt * Mathf.Rad2Deg)) * transform.rotation;
         }
