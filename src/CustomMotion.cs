@@ -3,9 +3,10 @@
  * vector, spin, start delay and boomerang frequency. Awake needs the Rigidbody and runs first.
  * setSpeedVector must come before setBoomerangOrFriction, because the boomerang branch derives
  * cntrVec from spdVec. ApplyMotion waits until the obstacle is below the camera's top edge, waits
- * the delay, releases physics, records startPos and enables Update. Update then oscillates the
- * body around startPos. The first collision with anything other than the floor adds drag, swaps
- * the physics material and removes this component.
+ * the delay, releases physics and records startPos; a boomerang enables Update, which then
+ * oscillates the body around startPos, and any other motion keeps its velocity. The first
+ * collision with anything other than the floor adds drag, swaps the physics material and removes
+ * this component.
  */
 using System.Collections;
 using UnityEngine;
@@ -57,7 +58,7 @@ public class CustomMotion : MonoBehaviour
 			rigid.velocity = spdVec;
 		}
 		startingTime = Time.time;
-		base.enabled = true;
+		base.enabled = !Mathf.Approximately(bmrg, 0f);
 	}
 
 	protected void OnCollisionEnter(Collision other)

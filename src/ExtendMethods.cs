@@ -170,7 +170,7 @@ public static class ExtendMethods
         // attached only to the last one in the list.
         var tweenComps = trans.GetComponents<TweenBase>();
         TweenBase tweenTmp = null;
-        if (tweenComps != null)
+        if (tweenComps != null && tweenComps.Length > 0)
         {
             foreach (var tw in tweenComps)
             {

@@ -18,7 +18,6 @@ public class HoleTrigger : MonoBehaviour
                 
                 collision.gameObject.GetComponent<Rigidbody>().mass = 1;
                 collision.gameObject.SetLayer("HolePlayer");
-                GameManager.instance.gameOver(false);
             }
         }
     }
@@ -47,7 +46,7 @@ public class HoleTrigger : MonoBehaviour
                     collision.gameObject.SetLayer("Player");
                     var player = collision.gameObject.GetComponentInParent<PlayerController>();
                     if (player != null && player.touchController != null)
-                        player.touchController.inHole = true;
+                        player.touchController.inHole = false;
                 }
             }
         }

@@ -528,6 +528,10 @@ public class LevelGenerator : MonoBehaviour
                         num++;
                     }
                 }
+                else
+                {
+                    list.Add(levelOrder[i]);
+                }
             }
             levelOrder = list.ToArray();
         }

@@ -8,7 +8,7 @@ public class LineSpawner : MonoBehaviour {
         var gameObj = other.gameObject;
         if (gameObj != null && gameObj.CompareTag("Creator"))
         {
-            Destroy(other);
+            Destroy(gameObj);
         }
     }
 }

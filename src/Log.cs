@@ -112,9 +112,8 @@ public class Log : MonoBehaviour
             go.transform.localPosition = Vector3.zero;
             go.SetActive(true);
 
-            var content = "";
-            // Only Log and Warning get coloured text; other log types still add a row, but its
-            // text is empty.
+            var content = InContent;
+            // Only Log and Warning get coloured text; other log types add a row with plain text.
             if (InType == LogType.Log)
             {
                 content = string.Format("<color=#17C117FF>{0}</color>", InContent);

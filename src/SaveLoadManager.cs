@@ -84,9 +84,8 @@ public class SaveLoadManager : MonoBehaviour {
 
     public static void randomizeDataLevel()
     {
-        // Writes a random value from 0 to 99 into lastRateLevel, the key the rating popup compares
-        // with the current level.
-        PlayerPrefs.SetInt("lastRateLevel", Random.Range(0, 100));
+        // Writes a random value from 0 to 99 into dataLevel, the key isDataSource reads.
+        PlayerPrefs.SetInt("dataLevel", Random.Range(0, 100));
     }
 
     public static void setAdminRights(int i)

@@ -20,6 +20,10 @@ public class SimpleShadowMap : MonoBehaviour
     void OnDestroy()
     {
         Shader.DisableKeyword("_ReceiveShadow");
+        if (_lightCamera)
+        {
+            Destroy(_lightCamera.gameObject);
+        }
         _lightCamera = null;
         if (rt)
         {

@@ -9,11 +9,16 @@ public class TouchController : MonoBehaviour
     public float clampDelta = 42f;
     public float sensitivity = .12f;
     Vector3 lastMousePos = Vector3.zero;
+    bool mouseDown = false;
+    bool fixedStepThisFrame = false;
 
     public Rigidbody rb;
 
     void Update()
     {
+        // A press in a frame that had no physics step waits for the next one.
+        if (Input.GetMouseButtonDown(0) && !fixedStepThisFrame) mouseDown = true;
+        fixedStepThisFrame = false;
     }
 
     bool IsTouchedGUIObjects()
@@ -30,10 +35,12 @@ public class TouchController : MonoBehaviour
 
     void FixedUpdate()
     {
+        fixedStepThisFrame = true;
         if (!inHole)
         {
-            if (Input.GetMouseButtonDown(0))
+            if (Input.GetMouseButtonDown(0) || mouseDown)
             {
+                mouseDown = false;
                 if (IsTouchedGUIObjects())
                 {
                     return;

@@ -19,6 +19,7 @@ public class TweenAnchorPos : TweenBase
             to.y = GetComponent<RectTransform>().anchoredPosition.y;
         }
         tween = GetComponent<RectTransform>().DOAnchorPos(to, duration)
+            .SetDelay(delay)
             .SetEase(ease)
             .SetAutoKill(autoKill)
             .OnComplete(onComplete)

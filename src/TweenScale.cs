@@ -10,8 +10,9 @@ public class TweenScale : TweenBase
     {
         base.CreateAnimation();
 
-        transform.localScale = from;
-        tween = transform.DOScale(to, duration)
+        transform.localScale = new Vector3(from.x, from.y, transform.localScale.z);
+        tween = transform.DOScale(new Vector3(to.x, to.y, transform.localScale.z), duration)
+            .SetDelay(delay)
             .SetEase(ease)
             .SetAutoKill(autoKill)
             .OnComplete(onComplete)

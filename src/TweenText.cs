@@ -21,6 +21,8 @@ public class TweenText : TweenBase
         tween = _text.DOText(text, duration)
             .SetEase(ease)
             .SetAutoKill(autoKill)
+            .OnComplete(onComplete)
+            .OnRewind(onBackwards)
             .Pause();
 
         tween.SetLoops(loop, LoopType.Yoyo);

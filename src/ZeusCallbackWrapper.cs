@@ -40,8 +40,8 @@ public class ZeusCallbackWrapper : MonoBehaviour
 			// Built only on the first call; DontDestroyOnLoad then keeps it alive across scene
 			// loads, so the native side can still find it by name later.
 			obj = new GameObject(CALLBACK_COMPONENT_NAME);
+			obj.AddComponent<ZeusCallbackWrapper>();
 		}
-		obj.AddComponent<ZeusCallbackWrapper>();
         DontDestroyOnLoad(obj);
 		m_ZeusCallBack = ZeusCallback.Instance;
     }

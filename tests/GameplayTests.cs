@@ -23,6 +23,8 @@ public class GameplayTests : GameTest
 
         Assert.NotNull(GameConfig.GetProduct(GameConfig.EProduct.removeAd));
         Assert.NotNull(GameObject.Find("CallbackWrapper").GetComponent<ZeusCallbackWrapper>());
+        ZeusCallbackWrapper.CreateSdkManager();
+        Assert.Single(GameObject.Find("CallbackWrapper").GetComponents<ZeusCallbackWrapper>());
         Assert.Equal("SampleScene", SceneManager.GetActiveScene().name);
         Assert.Equal(0.02f, Time.fixedDeltaTime);
         Assert.Equal(QualitySettings.names.Length - 1, QualitySettings.GetQualityLevel());
@@ -38,13 +40,17 @@ public class GameplayTests : GameTest
     {
         SystemInfo.processorFrequency = 1800;
         PlayerPrefs.SetInt("highEnd", 0);
-        Boot(Runner.Frame);
+        game = new Runner();
+        var order = Enumerable.Range(1, 150).Select(i => i == 1 ? "700" : i.ToString()).ToArray();
+        Host.RegisterScene("SampleScene", () => { SampleScene.Build(); GameObject.Find("LevelGenerator").GetComponent<LevelGenerator>().levelOrder = order; });
+        game.Wait(Runner.Frame);
         Assert.Equal(0.05f, Time.fixedDeltaTime);
         Assert.Equal(QualitySettings.names.Length - 2, QualitySettings.GetQualityLevel());
 
         Run("wait 1", "tap");
         Assert.Equal(1, Calls("submit low_device_model"));
-        Assert.Equal(new[] { "700" }, Game.levelGenerator.levelOrder);
+        Assert.Equal(150 - 31, Game.levelGenerator.levelOrder.Length);
+        Assert.Equal("150", Game.levelGenerator.levelOrder.Last());
         Assert.Equal("700", Game.levelGenerator.levelNumber);
         Assert.NotEmpty(Blocks("Enemy"));
         Assert.Equal(1, Calls("startLevel level_1_L"));
@@ -95,7 +101,10 @@ public class GameplayTests : GameTest
     public void TapStartsARunThatClimbsAtTheLevelSpeed()
     {
         Boot();
-        Run("tap");
+        // At 60 fps, as startGame asks, a frame may have no physics step; a press in one still counts.
+        var centre = new Vector2(540, 960);
+        Host.SetPointer(true, centre); Host.Step(1 / 60f);
+        Host.SetPointer(false, centre); Host.Step(1 / 60f);
 
         Assert.True(GameManager.isRunning);
         Assert.Equal(110 * 150 * 0.0085f * 0.02f, Game.cameraController.cameraRigidBody.velocity.y, 4);
@@ -216,15 +225,20 @@ public class GameplayTests : GameTest
         Assert.Single(Blocks("Enemy"), g => g.layer == LayerMask.NameToLayer("HoleObstacle"));
 
         Run("tap", "wait 1", "enter layerChanger");
-        Assert.False(GameManager.isRunning);
         Assert.True(Ball.touchController.inHole);
         Assert.Equal(LayerMask.NameToLayer("HolePlayer"), Ball.gameObject.layer);
+        Run("leave layerChanger");
+        Assert.True(GameManager.isRunning);
+        Assert.False(Ball.touchController.inHole);
+        Assert.Equal(LayerMask.NameToLayer("Player"), Ball.gameObject.layer);
+
+        Run("enter layerChanger");
+        Ball.transform.localPosition = new Vector3(0, Ball.transform.localPosition.y, 1f);
+        Run("leave layerChanger");
+        Assert.False(GameManager.isRunning);
         Assert.True(Ball.gameObject.activeSelf);
         Assert.False(Shattered);
         Assert.Equal(1, Calls("failLevel level_1_H"));
-
-        Ball.transform.localPosition = new Vector3(0, Ball.transform.localPosition.y, 1f);
-        Run("leave layerChanger");
         Assert.Equal(15, LevelGenerator.gameOverLine);
         Assert.Equal(22 - 15, Game.levelGenerator.bestHeight);
     }
@@ -356,6 +370,8 @@ public class GameplayTests : GameTest
         Boot();
         var motions = new[] { "12", "9", "7" }.Select(r => Row(r).Single(t => t.GetComponent<CustomMotion>()).GetComponent<CustomMotion>()).ToArray();
         var start = motions.Select(m => m.transform.position).ToArray();
+        var drifting = Row("15").Single(t => t.GetComponent<CustomMotion>()).GetComponent<CustomMotion>();
+        var from = drifting.transform.position;
         Run("tap");
         while (Cam.y + Game.cameraController.TopDistanceOfCameCenter < start[2].y) game.Wait(Runner.Frame);
         Run("wait 0.4");
@@ -379,5 +395,9 @@ public class GameplayTests : GameTest
         Assert.True(motions[1] != null && motions[0] == null);
         Assert.Equal(0.8f, body.drag);
         Assert.Same(Game.levelGenerator.physMats[1], body.GetComponent<Collider>().material);
+
+        // Without a boomerang the block keeps its velocity.
+        Assert.False(drifting.enabled);
+        Assert.True(drifting.transform.position.y < from.y - 0.5f);
     }
 }

@@ -30,6 +30,10 @@ public class MenuTests : GameTest
         Assert.Equal(0f, b.btn_vibrate.transform.localScale.x);
         Assert.Equal(Color.clear, b.btn_fivestars.GetComponent<Image>().color);
         Assert.Equal("", b.btn_noAds.GetComponent<Text>().text);
+
+        var completed = false;
+        ExtendMethods.SafePlayTween(new GameObject("plain").transform, () => completed = true);
+        Assert.True(completed);
     }
 
     // 14
@@ -209,8 +213,9 @@ public class MenuTests : GameTest
     public void RatePopupShowsOnRestartAtLevelThreeAndTakesTheRating()
     {
         PlayerPrefs.SetInt("lvl", 3);
-        PlayerPrefs.SetInt("levelCycle", 0);
         Boot();
+        Assert.Equal(0, SaveLoadManager.getLastRate());
+        Assert.InRange(PlayerPrefs.GetInt("dataLevel", -1), 0, 99);
         var popup = Game.rateManager.gameObject;
         Assert.False(popup.activeSelf);
         Run("tap", "wait 0.5", "hit Enemy", "wait 2", "click btn_noThanks", "wait 1");
@@ -516,9 +521,8 @@ public class MenuTests : GameTest
         Assert.True(block == null);
         Assert.Equal(blocks - 1, Game.levelGenerator.transform.childCount);
 
-        Run("enter LineSpawner Creator");
         var creator = GameObject.FindWithTag("Creator");
-        Assert.NotNull(creator);
-        Assert.Null(creator.GetComponent<BoxCollider2D>());
+        Run("enter LineSpawner Creator");
+        Assert.True(creator == null);
     }
 }
