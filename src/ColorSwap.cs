@@ -28,18 +28,18 @@ public class ColorSwap : MonoBehaviour
 				// The gate's name must be an integer string: an empty name parses to 0, and any
 				// other non-number throws ArgumentException with the level number and name in the
 				// message.
-				int num = base.gameObject.name.ToInt("Current line parameter pass to swap function in csv: " + GameManager.instance.levelGenerator.levelNumber + "/" + base.gameObject.name);
+				int line = gameObject.name.ToInt("Current line parameter pass to swap function in csv: " + GameManager.instance.levelGenerator.levelNumber + "/" + gameObject.name);
 				LevelGenerator levelGenerator = GameManager.instance.levelGenerator;
-				levelGenerator.SwapFriendEnemy(num);
+				levelGenerator.SwapFriendEnemy(line);
 				StopAllCoroutines();
 				GameManager.instance.levelGenerator.playerColorIndex = color;
 				other.gameObject.GetComponent<PlayerController>().setColorAndShape(levelGenerator.materials[color].color, color);
 				// Mirrors the colour index within 0..2: colour 0 gives material 2, colour 1 gives
 				// 1, and colour 2 gives 0.
-				int num2 = 2 - color;
-				GameObject gameObject = Object.Instantiate(levelGenerator.playerController.ballShellPref, levelGenerator.playerController.transform.position, levelGenerator.playerController.transform.rotation, levelGenerator.playerController.transform.parent);
-				gameObject.GetComponent<ShellFadeOut>().color = levelGenerator.materials[num2].color;
-				gameObject.GetComponent<ShellFadeOut>().fractureMat.SetColor("_Color", levelGenerator.materials[num2].color);
+				int mirroredColor = 2 - color;
+				GameObject shell = Instantiate(levelGenerator.playerController.ballShellPref, levelGenerator.playerController.transform.position, levelGenerator.playerController.transform.rotation, levelGenerator.playerController.transform.parent);
+				shell.GetComponent<ShellFadeOut>().color = levelGenerator.materials[mirroredColor].color;
+				shell.GetComponent<ShellFadeOut>().fractureMat.SetColor("_Color", levelGenerator.materials[mirroredColor].color);
 				// Marks the gate as spent so that a later re-entry returns early and never
 				// triggers a second swap.
 				isUsedByPlayer = true;
@@ -48,14 +48,14 @@ public class ColorSwap : MonoBehaviour
 			{
 				if (GameManager.instance.laserCanDestroy)
 				{
-					Object.Destroy(other.gameObject);
+					Destroy(other.gameObject);
 					return;
 				}
 				other.gameObject.tag = "Friend";
 				// The converted block copies the gate's name and sibling index, so it sits at the
 				// gate's place among its siblings and carries the same number in its name.
-				other.gameObject.name = base.gameObject.name;
-				other.transform.SetSiblingIndex(base.transform.GetSiblingIndex());
+				other.gameObject.name = gameObject.name;
+				other.transform.SetSiblingIndex(transform.GetSiblingIndex());
 				other.gameObject.GetComponent<MeshRenderer>().material = GameManager.instance.levelGenerator.materials[color];
 			}
 		}
@@ -63,26 +63,26 @@ public class ColorSwap : MonoBehaviour
 
 	private void Start()
 	{
-		swapColors2();
+		swapColors();
 	}
 
-	private void swapColors2()
+	private void swapColors()
 	{
-		base.transform.GetChild(0).gameObject.SetActive(value: true);
-		base.transform.GetChild(1).gameObject.SetActive(value: true);
-		base.transform.GetChild(2).gameObject.SetActive(value: true);
-		base.transform.GetChild(3).gameObject.SetActive(value: true);
+		transform.GetChild(0).gameObject.SetActive(true);
+		transform.GetChild(1).gameObject.SetActive(true);
+		transform.GetChild(2).gameObject.SetActive(true);
+		transform.GetChild(3).gameObject.SetActive(true);
 		// These are shared materials, so setting their colour changes every renderer that uses
 		// them, not just this gate.
-		Material sharedMaterial = base.transform.GetChild(1).GetComponent<MeshRenderer>().sharedMaterial;
-		Material sharedMaterial2 = base.transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterial;
-		Color color = GameManager.instance.levelGenerator.materials[1].color;
-		Color color2 = GameManager.instance.levelGenerator.materials[0].color;
+		Material secondMaterial = transform.GetChild(1).GetComponent<MeshRenderer>().sharedMaterial;
+		Material firstMaterial = transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterial;
+		Color secondColor = GameManager.instance.levelGenerator.materials[1].color;
+		Color firstColor = GameManager.instance.levelGenerator.materials[0].color;
 		// Half alpha on both copies; the level materials themselves keep their own alpha, because
 		// Color is a struct.
-		color2.a = 0.5f;
-		color.a = 0.5f;
-		sharedMaterial2.SetColor("_Color", color2);
-		sharedMaterial.SetColor("_Color", color);
+		firstColor.a = 0.5f;
+		secondColor.a = 0.5f;
+		firstMaterial.SetColor("_Color", firstColor);
+		secondMaterial.SetColor("_Color", secondColor);
 	}
 }
