@@ -65,9 +65,8 @@ public class LevelGenerator : MonoBehaviour
         ParseColors("01");
         createObstacles(data);
         setPlayerColor(data[0, 0]);
-        float num4 = (float)bestHeight;
-        float num5 = num4 * 100f / (float)data_column_length + 0.001f;
-        GameManager.instance.uiManager.percentage = (int)num5;
+        float percentage = bestHeight * 100f / data_column_length + 0.001f;
+        GameManager.instance.uiManager.percentage = (int)percentage;
     }
 
     private void createObstacles(string[,] data)
@@ -76,13 +75,13 @@ public class LevelGenerator : MonoBehaviour
         data_column_length = data.GetLength(0);
         this.total_width = this.screen_width / 8f * 7f;
         this.obs_width = this.total_width / this.regularCount;
-        this.gap_width = (this.screen_width - this.total_width) / (float)this.regularCount;
+        this.gap_width = (this.screen_width - this.total_width) / this.regularCount;
         this.offset = (this.data_line_length - this.regularCount) / 2;
         this.step = this.gap_width + this.obs_width;
         this.startPos_x = this.step / 2f;
-        this.startPos_x -= this.step * (float)(this.regularCount / 2);
+        this.startPos_x -= this.step * (this.regularCount / 2);
         this.startPos_y = this.camHeight;
-        this.startPos_y += (float)(!GameManager.isContinueUsed ? this.data_column_length * this.step : (gameOverLine + 2) * this.step);
+        this.startPos_y += !GameManager.isContinueUsed ? this.data_column_length * this.step : (gameOverLine + 2) * this.step;
 
         this.placeFinishLine();
         this.AdjustPlatform();
@@ -127,13 +126,12 @@ public class LevelGenerator : MonoBehaviour
         if (GameManager.isContinueUsed)
         {
             int j = gameOverLine + 2;
-            int num3 = (this.regularCount + 1) / 2;
-            int num4 = 0;
-            int num5 = 0;
-            Vector3 vector = new Vector3(this.startPos_x + (((float)this.data_line_length % 2) != 1f ? (((float)num3) - ((float)num5) - 1.5f) : (((float)num3) - ((float)num5))) * this.step, this.startPos_y - (((float)j) - 1f) * this.step - 1f);
-            GameObject item = Instantiate(this.obstacles[num4], vector, Quaternion.identity, base.transform);
+            int middleColumn = (this.regularCount + 1) / 2;
+            int column = 0;
+            Vector3 pos = new Vector3(this.startPos_x + (this.data_line_length % 2 != 1 ? middleColumn - column - 1.5f : middleColumn - column) * this.step, this.startPos_y - (j - 1) * this.step - 1f);
+            GameObject item = Instantiate(this.obstacles[0], pos, Quaternion.identity, transform);
             this.allObstacles.Add(item);
-            item.name = num5.ToString();
+            item.name = column.ToString();
             item.GetComponent<MeshRenderer>().material = this.materials[this.colorSwapDif];
             item.tag = "Friend";
             item.transform.localScale = new Vector3(4f, 1f, 1f);
@@ -208,11 +206,11 @@ public class LevelGenerator : MonoBehaviour
                 if (columnPieceNo < 2)
                 {
                     Vector3 pos = new Vector3(startPos_x + (i - offset - 1.5f) * step, startPos_y - (j - 1) * step, 3.5f) + dis;
-                    GameObject item = Instantiate(this.obstacles[shapeIndex], pos, transform.rotation, transform) as GameObject;
+                    GameObject item = Instantiate(this.obstacles[shapeIndex], pos, transform.rotation, transform);
                     this.allObstacles.Add(item);
                     item.name = j.ToString();
-                    bool flag2 = subColorIndex % 2 == 0;
-                    item.tag = ((!flag2) ? "Enemy" : "Friend");
+                    bool isFriend = subColorIndex % 2 == 0;
+                    item.tag = ((!isFriend) ? "Enemy" : "Friend");
                     switch (objectType)
                     {
                         case 1:
@@ -245,7 +243,7 @@ public class LevelGenerator : MonoBehaviour
                             continue;
                     }
                     item.GetComponent<MeshRenderer>().material = this.materials[subColorIndex];
-                    item.transform.Rotate(0f, 0f, (float)angle);
+                    item.transform.Rotate(0f, 0f, angle);
                     item.transform.localScale = scale;
                     item.GetComponent<Rigidbody>().mass *= scale.magnitude;
                     if (strArray.Length > 1)
@@ -271,11 +269,11 @@ public class LevelGenerator : MonoBehaviour
                 else
                 {
                     var subObs = PARAMS[10];
-                    scale.x = scale.x / (float)columnPieceNo;
-                    scale.y = scale.y / (float)columnPieceNo;
-                    scale.z = scale.z / (float)columnPieceNo;
+                    scale.x = scale.x / columnPieceNo;
+                    scale.y = scale.y / columnPieceNo;
+                    scale.z = scale.z / columnPieceNo;
 
-                    float x1 = (float)(columnPieceNo - 1) / 2f;
+                    float x1 = (columnPieceNo - 1) / 2f;
 
                     for (int idx = 0; idx < subObs.Length; idx++)
                     {
@@ -283,16 +281,16 @@ public class LevelGenerator : MonoBehaviour
                         if (c != "4")
                         {
                             subColorIndex = ExtensionMethods.ToInt(c, "colorIndex of L: " + i + " C: " + j + " in CSV: " + this.levelNumber) + this.colorSwapDif;
-                            Vector3 pos = new Vector3(startPos_x + (i - offset - 1.5f) * this.step + (idx % columnPieceNo - x1) * this.step / (float)columnPieceNo,
-                                                      this.startPos_y - (j - 1) * this.step - (idx / columnPieceNo - x1) * this.step / (float)columnPieceNo, 3.5f) + dis;
+                            Vector3 pos = new Vector3(startPos_x + (i - offset - 1.5f) * this.step + (idx % columnPieceNo - x1) * this.step / columnPieceNo,
+                                                      this.startPos_y - (j - 1) * this.step - (idx / columnPieceNo - x1) * this.step / columnPieceNo, 3.5f) + dis;
 
                             shapeIndex = (shapeIndex >= this.obstacles.Length) ? (this.obstacles.Length - 1) : shapeIndex;
 
-                            GameObject item = Instantiate(this.obstacles[shapeIndex], pos, transform.rotation, transform) as GameObject;
+                            GameObject item = Instantiate(this.obstacles[shapeIndex], pos, transform.rotation, transform);
                             this.allObstacles.Add(item);
                             item.name = j.ToString();
-                            bool flag1 = subColorIndex % 2 == 0;
-                            item.tag = ((!flag1) ? "Enemy" : "Friend");
+                            bool isFriend = subColorIndex % 2 == 0;
+                            item.tag = ((!isFriend) ? "Enemy" : "Friend");
                             switch (objectType)
                             {
                                 case 1:
@@ -305,7 +303,7 @@ public class LevelGenerator : MonoBehaviour
                                     break;
                             }
                             item.GetComponent<MeshRenderer>().material = this.materials[subColorIndex];
-                            item.transform.Rotate(0f, 0f, (float)angle);
+                            item.transform.Rotate(0f, 0f, angle);
                             item.transform.localScale = scale;
                             item.GetComponent<Rigidbody>().mass *= scale.magnitude;
                             if ((strArray.Length > 1))
@@ -336,11 +334,11 @@ public class LevelGenerator : MonoBehaviour
 
     public void destroyLevel()
     {
-        foreach (GameObject obj2 in this.allObstacles)
+        foreach (GameObject obstacle in this.allObstacles)
         {
-            if ((obj2 != null) && (obj2.gameObject != null))
+            if ((obstacle != null) && (obstacle.gameObject != null))
             {
-                Destroy(obj2.gameObject);
+                Destroy(obstacle.gameObject);
             }
         }
         this.CreateLevel();
@@ -360,8 +358,7 @@ public class LevelGenerator : MonoBehaviour
         }
         while (asset == null)
         {
-            string str = Random.Range(700, 739).ToString("000");
-            this.levelNumber = str;
+            this.levelNumber = Random.Range(700, 739).ToString("000");
             asset = Resources.Load("Levels/" + "_" + this.levelNumber, typeof(TextAsset)) as TextAsset;
         }
         return asset.text;
@@ -391,27 +388,27 @@ public class LevelGenerator : MonoBehaviour
 
     private string[,] getTextData(string level)
     {
-        string str = ((BuildManager.isBuildModeActive) ? BuildManager.csvText : this.GetLevelFromResources(level));
-        string[] strArray = ExtensionMethods.TrimSplit(str, '\n');
-        int length = strArray.Length;
-        int num2 = ExtensionMethods.TrimSplit(strArray[0], ';').Length;
-        string[,] strArray2 = new string[length, num2];
+        string text = ((BuildManager.isBuildModeActive) ? BuildManager.csvText : this.GetLevelFromResources(level));
+        string[] lines = ExtensionMethods.TrimSplit(text, '\n');
+        int length = lines.Length;
+        int columns = ExtensionMethods.TrimSplit(lines[0], ';').Length;
+        string[,] cells = new string[length, columns];
         for (int i = 0; i < length; i++)
         {
-            string[] strArray3 = ExtensionMethods.TrimSplit(strArray[i], ';');
-            for (int j = 0; j < num2; j++)
+            string[] lineCells = ExtensionMethods.TrimSplit(lines[i], ';');
+            for (int j = 0; j < columns; j++)
             {
-                if (!string.IsNullOrEmpty(strArray3[j]))
+                if (!string.IsNullOrEmpty(lineCells[j]))
                 {
-                    strArray2[i, j] = strArray3[j];
+                    cells[i, j] = lineCells[j];
                 }
                 else
                 {
-                    strArray2[i, j] = string.Empty;
+                    cells[i, j] = string.Empty;
                 }
             }
         }
-        return strArray2;
+        return cells;
     }
 
     public void OnLevelButtonClick() {
@@ -458,10 +455,10 @@ public class LevelGenerator : MonoBehaviour
         if (themeColors.Count < 4)
         {
             themeColors.Clear();
-            string[] strArray2 = ExtensionMethods.TrimSplit("#FFFFFF,#FF3714,#2E294E,#11191B", ',');
-            foreach (string str2 in strArray2)
+            string[] defaultColors = ExtensionMethods.TrimSplit("#FFFFFF,#FF3714,#2E294E,#11191B", ',');
+            foreach (string s in defaultColors)
             {
-                themeColors.Add(ExtensionMethods.ToColor(str2));
+                themeColors.Add(ExtensionMethods.ToColor(s));
             }
         }
 
@@ -510,22 +507,22 @@ public class LevelGenerator : MonoBehaviour
 
     private void SortLevels()
     {
-        int[] numArray = new int[] { 2, 3, 4, 5, 6, 8, 9, 33, 34, 35, 38, 40, 47, 59, 61, 77, 81, 86, 88, 89, 95, 114, 118, 122, 126, 129, 134, 135, 140, 142, 145 };
+        int[] removedLevels = new int[] { 2, 3, 4, 5, 6, 8, 9, 33, 34, 35, 38, 40, 47, 59, 61, 77, 81, 86, 88, 89, 95, 114, 118, 122, 126, 129, 134, 135, 140, 142, 145 };
         if (SaveLoadManager.getDeviceLevel() == 0)
         {
             List<string> list = new List<string>();
-            int num = 0;
+            int removed = 0;
             for (int i = 0; i < levelOrder.Length; i++)
             {
-                if (num < numArray.Length)
+                if (removed < removedLevels.Length)
                 {
-                    if (i != numArray[num] - 1)
+                    if (i != removedLevels[removed] - 1)
                     {
                         list.Add(levelOrder[i]);
                     }
                     else
                     {
-                        num++;
+                        removed++;
                     }
                 }
                 else
@@ -565,22 +562,22 @@ public class LevelGenerator : MonoBehaviour
     }
 
     public void SwapFriendEnemy(int curLine) {
-        int low = 0, high = (base.transform.childCount - 1);
+        int low = 0, high = (transform.childCount - 1);
         while (low <= high)
         {
             int mid = low + (high - low) / 2;
-            if (base.transform.GetChild(mid).name.ToInt("no additional info") > curLine)
+            if (transform.GetChild(mid).name.ToInt("no additional info") > curLine)
                 high = mid-1;
             else 
                 low = mid+1;
                 
         }
 
-        for (int i = low; i < base.transform.childCount; i++)
+        for (int i = low; i < transform.childCount; i++)
         {
-            if (!base.transform.GetChild(i).CompareTag("Neutral"))
+            if (!transform.GetChild(i).CompareTag("Neutral"))
             {
-                base.transform.GetChild(i).tag = base.transform.GetChild(i).CompareTag("Friend") ? "Enemy": "Friend";
+                transform.GetChild(i).tag = transform.GetChild(i).CompareTag("Friend") ? "Enemy": "Friend";
             }
         }
     }
