@@ -69,7 +69,7 @@ public class UIManager : MonoBehaviour
 
 		public void showTip(string text)
 		{
-			if (!(root == null))
+			if (root != null)
 			{
 				txt.text = text;
 				txt_color.a = 0f;
@@ -89,14 +89,14 @@ public class UIManager : MonoBehaviour
 			case EState.fadein:
 			{
 				remain = Mathf.Clamp(endOfTime - Time.time, 0f, 0.5f);
-				float num = 1f - remain / 0.5f;
+				float alpha = 1f - remain / 0.5f;
 				if (remain <= 0f)
 				{
 					state = EState.rendering;
 					endOfTime = Time.time + 1f;
 				}
-				img_color.a = num;
-				txt_color.a = num;
+				img_color.a = alpha;
+				txt_color.a = alpha;
 				img.color = img_color;
 				txt.color = txt_color;
 				break;
@@ -385,30 +385,28 @@ public class UIManager : MonoBehaviour
 		{
 			pnl.SetActive(isActive);
 		}
-		Button[] array = pnl.GetComponentsInChildren<Button>(true);
-		Slider[] array2 = pnl.GetComponentsInChildren<Slider>(true);
-		foreach (Button btn in array)
+		Button[] buttons = pnl.GetComponentsInChildren<Button>(true);
+		Slider[] sliders = pnl.GetComponentsInChildren<Slider>(true);
+		foreach (Button btn in buttons)
 		{
 			StartCoroutine(ActivateButton(btn, isActive));
 		}
-		foreach (Slider obj in array2)
+		foreach (Slider slider in sliders)
 		{
 		}
-		Image[] componentsInChildren = pnl.GetComponentsInChildren<Image>(true);
-		Image component = pnl.GetComponent<Image>();
-		Image[] array3 = componentsInChildren;
-		foreach (Image image in array3)
+		Image[] images = pnl.GetComponentsInChildren<Image>(true);
+		Image background = pnl.GetComponent<Image>();
+		foreach (Image image in images)
 		{
 			if (!image.GetComponent<TweenBase>())
 			{
-				StartCoroutine(ActivateImage(image, isActive, component, bg_a));
+				StartCoroutine(ActivateImage(image, isActive, background, bg_a));
 			}
 		}
-		Text[] componentsInChildren2 = pnl.GetComponentsInChildren<Text>();
-		if (componentsInChildren2.Length != 0)
+		Text[] texts = pnl.GetComponentsInChildren<Text>();
+		if (texts.Length != 0)
 		{
-			Text[] array4 = componentsInChildren2;
-			foreach (Text txt in array4)
+			foreach (Text txt in texts)
 			{
 				StartCoroutine(ActivateText(txt, isActive));
 			}
@@ -417,7 +415,7 @@ public class UIManager : MonoBehaviour
 
 	public void setBestLineHeight(float height, Color playerColor, float width)
 	{
-		if (!(txts.bestLine == null))
+		if (txts.bestLine != null)
 		{
 			txts.bestLine.SetActive(true);
 			txts.bestLine.transform.position = Vector3.up * height + Vector3.right * (width - 0.05f);
@@ -458,11 +456,11 @@ public class UIManager : MonoBehaviour
 
 	public void SetBestScoreTextVal()
 	{
-		int num = Mathf.FloorToInt(fillRate * max_Y) + SaveLoadManager.getCurrentScore();
-		int num2 = SaveLoadManager.getBestRecordScore();
-		num2 = ((num2 < num) ? num : num2);
-		SaveLoadManager.setBestRecordScore(num2);
-		string text = string.Format("{0}:{1}", LocalizationManager.BestRecord, num2);
+		int score = Mathf.FloorToInt(fillRate * max_Y) + SaveLoadManager.getCurrentScore();
+		int best = SaveLoadManager.getBestRecordScore();
+		best = ((best < score) ? score : best);
+		SaveLoadManager.setBestRecordScore(best);
+		string text = string.Format("{0}:{1}", LocalizationManager.BestRecord, best);
 		txts.txt_continueBest.text = text;
 		txts.txt_restartBest.text = text;
 	}
@@ -493,13 +491,13 @@ public class UIManager : MonoBehaviour
 		{
 			tips.Init();
 		}
-		if (SaveLoadManager.getAdminRights() == 55)
+		if (SaveLoadManager.isAdmin())
 		{
 			buildButton.SetActive(true);
 			restartButton.SetActive(true);
 		}
-		btns.btn_noAds.gameObject.SetActive(ZeusSDK.switchState("removead"));
-		if (noThanksDelay < 0f || !ZeusSDK.switchState("removead"))
+		btns.btn_noAds.gameObject.SetActive(ZeusSDK.switchState(ZeusSDK.SWITCH_NO_ADS));
+		if (noThanksDelay < 0f || !ZeusSDK.switchState(ZeusSDK.SWITCH_NO_ADS))
 		{
 			noThanksDelay = 0f;
 		}
@@ -519,12 +517,11 @@ public class UIManager : MonoBehaviour
 		{
 			imgs.img_sound_diable.enabled = true;
 		}
-		btns.btn_fivestars.gameObject.SetActive(ZeusSDK.switchState("showMarket"));
+		btns.btn_fivestars.gameObject.SetActive(ZeusSDK.switchState(ZeusSDK.SWITCH_MARKET));
 		bindCallback();
 		if (nativeAdPosition != null)
 		{
 			RectTransform tmpAdTransform = nativeAdPosition.GetComponent<RectTransform>();
-			Image tmpAdImage = nativeAdPosition.GetComponent<Image>();
 			Vector3 tmpPosition = Camera.main.WorldToScreenPoint(nativeAdPosition.transform.position);
 			restartAdPosition = new Rect(tmpPosition.x-tmpAdTransform.sizeDelta.x/2.0f, tmpPosition.y-tmpAdTransform.sizeDelta.y/2.0f, tmpAdTransform.sizeDelta.x, tmpAdTransform.sizeDelta.y);
 		}
@@ -569,7 +566,7 @@ public class UIManager : MonoBehaviour
 		btns.btn_fivestars.onClick.AddListener(delegate
 		{
 			AudioManager.instance.PlayClickSound();
-			if (ZeusSDK.switchState("showMarket"))
+			if (ZeusSDK.switchState(ZeusSDK.SWITCH_MARKET))
 			{
 				ZeusSDK.gotoMarket();
 			}
@@ -584,7 +581,7 @@ public class UIManager : MonoBehaviour
 		btns.btn_noAds.onClick.AddListener(delegate
 		{
 			AudioManager.instance.PlayClickSound();
-			if (ZeusSDK.switchState("pay_estimate"))
+			if (ZeusSDK.switchState(ZeusSDK.SWITCH_PURCHASE))
 			{
 				ZeusSDK.purchase(GameConfig.GetProduct(GameConfig.EProduct.removeAd));
 			}
@@ -599,9 +596,9 @@ public class UIManager : MonoBehaviour
 		btns.btn_sound.onClick.AddListener(delegate
 		{
 			AudioManager.instance.PlayClickSound();
-			bool flag = !SaveLoadManager.soundActive();
-			SaveLoadManager.setSoundStatus(flag);
-			if (flag)
+			bool soundOn = !SaveLoadManager.soundActive();
+			SaveLoadManager.setSoundStatus(soundOn);
+			if (soundOn)
 			{
 				if (GameManager.isRunning || GameManager.isReady)
 				{
@@ -619,14 +616,14 @@ public class UIManager : MonoBehaviour
 			{
 				AudioManager.instance.PauseBGMusic();
 			}
-			imgs.img_sound_diable.enabled = !flag;
+			imgs.img_sound_diable.enabled = !soundOn;
 		});
 		btns.btn_vibrate.onClick.AddListener(delegate
 		{
 			AudioManager.instance.PlayClickSound();
-			bool flag = !SaveLoadManager.vibrationActive();
-			SaveLoadManager.setVibrationStatus(flag);
-			imgs.img_vib_disable.enabled = !flag;
+			bool vibrationOn = !SaveLoadManager.vibrationActive();
+			SaveLoadManager.setVibrationStatus(vibrationOn);
+			imgs.img_vib_disable.enabled = !vibrationOn;
 		});
 		ExtendMethods.SafeSetActive(btns.btn_leisure, ZeusSDK.IsShowLeisureGameSubject());
 		btns.btn_leisure.onClick.AddListener(delegate
@@ -730,9 +727,9 @@ public class UIManager : MonoBehaviour
 			elapsed_time += Time.deltaTime;
 			cur_time = Mathf.Clamp(Mathf.CeilToInt(max_time - elapsed_time), 0, max_time);
 			txts.txt_timer.text = cur_time.ToString();
-			imgs.img_continueCountDownBar.fillAmount = Mathf.Clamp(1f - elapsed_time / (float)max_time, 0f, 1f);
+			imgs.img_continueCountDownBar.fillAmount = Mathf.Clamp(1f - elapsed_time / max_time, 0f, 1f);
 		}
-		while (!(cur_time <= 0f));
+		while (cur_time > 0f);
 		closeContinuePanel(false);
 	}
 
@@ -787,14 +784,14 @@ public class UIManager : MonoBehaviour
 
 	private IEnumerator ActivateButton(Button btn, bool isActive)
 	{
-		if (!(btn == null))
+		if (btn != null)
 		{
 			yield return new WaitForSeconds(0.2f);
 			btn.interactable = isActive;
 		}
 	}
 
-	private IEnumerator ActivateImage(Image img, bool isActive, Image component, float bg_a)
+	private IEnumerator ActivateImage(Image img, bool isActive, Image background, float bg_a)
 	{
 		if (img == null)
 		{
@@ -820,9 +817,9 @@ public class UIManager : MonoBehaviour
 			}
 			tmp += 0.15f;
 		}
-		if (component != null && !isActive)
+		if (background != null && !isActive)
 		{
-			component.gameObject.SetActive(isActive);
+			background.gameObject.SetActive(isActive);
 		}
 	}
 
@@ -880,8 +877,6 @@ public class UIManager : MonoBehaviour
 
 	private IEnumerator gameOver(Action onComplete)
 	{
-		Color color = new Color(0.6f, 0.6f, 0.6f, 0.6f);
-		Color img_color = new Color(0f, 0f, 0f, 0f);
 		float tmpTime = 0;
 		slowDownTimer();
 		float allTime = 0.2f;
