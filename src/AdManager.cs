@@ -133,7 +133,6 @@ public class AdManager {
             FMsg msg = JsonMapper.ToObject<FMsg>(result);
             ZeusSDK.PaySdkErrorCode error = (ZeusSDK.PaySdkErrorCode)msg.errcode;
             if (error == ZeusSDK.PaySdkErrorCode.pay_success) {
-                string productId = msg.errmsg;
                 Debug.Log("checked product " + msg.errmsg);
             }
         }

@@ -26,7 +26,7 @@ public class CameraController : MonoBehaviour {
 
 	public void SetCamera()
 	{
-		initPos = new Vector3(0, -6.5f, -9.4f);
+		initPos = defines.CameraStartPos;
 		rigid.transform.position = initPos;
 
 

@@ -36,13 +36,13 @@ public class CustomMotion : MonoBehaviour
 		rigid = GetComponent<Rigidbody>();
 		// Update stays off until ApplyMotion has set startPos and startingTime; otherwise
 		// MovePosition would pull the body toward the zero vector.
-		base.enabled = false;
+		enabled = false;
 		StartCoroutine("ApplyMotion");
 	}
 
 	private bool isStartMotion()
 	{
-		return base.transform.position.y < GameManager.instance.cameraController.transform.position.y + GameManager.instance.cameraController.TopDistanceOfCameCenter;
+		return transform.position.y < GameManager.instance.cameraController.transform.position.y + GameManager.instance.cameraController.TopDistanceOfCameCenter;
 	}
 
 	private IEnumerator ApplyMotion()
@@ -51,14 +51,14 @@ public class CustomMotion : MonoBehaviour
 		yield return new WaitForSeconds(delay);
 		rigid.isKinematic = false;
 		startPos = rigid.position;
-		base.gameObject.SetLayer("Obstacle");
+		gameObject.SetLayer("Obstacle");
 		rigid.angularVelocity = rot;
 		if (Mathf.Approximately(bmrg, 0f))
 		{
 			rigid.velocity = spdVec;
 		}
 		startingTime = Time.time;
-		base.enabled = !Mathf.Approximately(bmrg, 0f);
+		enabled = !Mathf.Approximately(bmrg, 0f);
 	}
 
 	protected void OnCollisionEnter(Collision other)
@@ -69,7 +69,7 @@ public class CustomMotion : MonoBehaviour
 			GetComponent<Collider>().material = GameManager.instance.levelGenerator.physMats[1];
 			rigid.drag = 0.8f;
 			rigid.angularDrag = 0.8f;
-			Object.Destroy(this);
+			Destroy(this);
 		}
 	}
 
@@ -84,9 +84,9 @@ public class CustomMotion : MonoBehaviour
 		if (boomerang == 0)
 		{
 			// Tenths: a value of 5 gives drag and angular drag of 0.5.
-			rigid.angularDrag = (float)frictionOrPattern / 10f;
-			rigid.drag = (float)frictionOrPattern / 10f;
-			if (frictionOrPattern == 0 && (bool)GetComponent<Collider>())
+			rigid.angularDrag = frictionOrPattern / 10f;
+			rigid.drag = frictionOrPattern / 10f;
+			if (frictionOrPattern == 0 && GetComponent<Collider>())
 			{
 				GetComponent<Collider>().material = GameManager.instance.levelGenerator.physMats[0];
 			}
@@ -96,14 +96,14 @@ public class CustomMotion : MonoBehaviour
 			pattern = frictionOrPattern;
 			// Rotates spdVec by -90° in the XY plane: (1,0,0) becomes (0,-1,0), perpendicular to
 			// the main swing.
-			cntrVec = new Vector3(spdVec.y, 0f - spdVec.x, 0f);
+			cntrVec = new Vector3(spdVec.y, -spdVec.x, 0f);
 			rigid.angularDrag = 0f;
 			rigid.drag = 0f;
 			GetComponent<Collider>().material = GameManager.instance.levelGenerator.physMats[0];
 		}
 		// Angular frequency in radians per second: a boomerang value of 20 gives 1 rad/s, a full
 		// cycle of about 6.3 s.
-		bmrg = (float)boomerang / 20f;
+		bmrg = boomerang / 20f;
 	}
 
 	public void setDelay(float entryTime)
@@ -118,7 +118,7 @@ public class CustomMotion : MonoBehaviour
 		// Spherical direction with magnitude speed × 0.083. directionXY is the angle in the XY
 		// plane, and directionZ tilts the vector toward -z. For example, speed 12, XY 90 and Z 0
 		// give about (0, 0.996, 0).
-		spdVec = (float)speed * Mathf.Cos(Mathf.Deg2Rad * (float)directionXY) * Vector3.right * 0.083f * Mathf.Cos(Mathf.Deg2Rad * (float)directionZ) + (float)speed * Mathf.Sin(Mathf.Deg2Rad * (float)directionXY) * Vector3.up * 0.083f * Mathf.Cos(Mathf.Deg2Rad * (float)directionZ) + (float)speed * Mathf.Sin(Mathf.Deg2Rad * (float)directionZ) * Vector3.back * 0.083f;
+		spdVec = speed * Mathf.Cos(Mathf.Deg2Rad * directionXY) * Vector3.right * 0.083f * Mathf.Cos(Mathf.Deg2Rad * directionZ) + speed * Mathf.Sin(Mathf.Deg2Rad * directionXY) * Vector3.up * 0.083f * Mathf.Cos(Mathf.Deg2Rad * directionZ) + speed * Mathf.Sin(Mathf.Deg2Rad * directionZ) * Vector3.back * 0.083f;
 	}
 
 	private void Update()

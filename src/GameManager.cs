@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour
         if (Input.touchCount > 0)
         {
             CancelInvoke("ShowNoActionInterstitial");
-            Invoke("ShowNoActionInterstitial", 30);
+            Invoke("ShowNoActionInterstitial", AdManager.INTERSTITIAL_INTERNAL_NO_ACTION);
         }
     }
 
@@ -247,7 +247,7 @@ public class GameManager : MonoBehaviour
 
     private void onGameOverAnimCompleted()
     {
-        if (ZeusSDK.includeAD() && ZeusSDK.switchState("incentive_ad_2") && AdManager.instance.hasRewardVideo)
+        if (ZeusSDK.includeAD() && ZeusSDK.switchState(ZeusSDK.SWITCH_REWARD_ADS) && AdManager.instance.hasRewardVideo)
         {
             uiManager.openContinuePanel();
         }
@@ -264,8 +264,8 @@ public class GameManager : MonoBehaviour
         string[] SpeedsString = levelspeedString.Trim().Split(',');
         for (int i = 0; i < SpeedsString.Length; i++)
         {
-            int delayFloat = int.Parse(SpeedsString[i]);
-            speedList.Add(delayFloat);
+            int speed = int.Parse(SpeedsString[i]);
+            speedList.Add(speed);
         }
     }
 

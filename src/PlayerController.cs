@@ -24,9 +24,9 @@ public class PlayerController : MonoBehaviour
         CameraShaker.Instance.Shake(CameraShakePresets.Bump);
 
         gameObject.SetActive(false);
-        fracturedBall = (GameObject) Instantiate(fracturedBallPref, transform.parent);
+        fracturedBall = Instantiate(fracturedBallPref, transform.parent);
 
-        var componentsInChildren = fracturedBall.transform.GetComponentsInChildren<Rigidbody>();
+        var shards = fracturedBall.transform.GetComponentsInChildren<Rigidbody>();
         fracturedBall.transform.position = transform.position;
         var velocity = GetComponent<Rigidbody>().velocity;
         fracturedBall.transform.Rotate(
@@ -34,7 +34,7 @@ public class PlayerController : MonoBehaviour
             Random.Range(0f, 360f),
             Random.Range(0f, 360f)
         );
-        foreach (var rigidbody in componentsInChildren)
+        foreach (var rigidbody in shards)
         {
             // Every child with a Rigidbody must also have a MeshRenderer or this line throws; all
             // shards share the ball's material instance.

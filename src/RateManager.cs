@@ -29,11 +29,11 @@ public class RateManager : MonoBehaviour
 
 	public static bool isCooledDown()
 	{
-        int LevelPar = SaveLoadManager.getLevel();
+        int level = SaveLoadManager.getLevel();
         // Only levels 3, 10 and 20 qualify. A lastRateLevel of 0 always shows the popup. Status 1
         // or 2 shows it unless that level was already the last rated one, so level 10 with last
         // rate 3 returns true.
-        if (LevelPar != 3 && LevelPar != 10 && LevelPar != 20)
+        if (level != 3 && level != 10 && level != 20)
         {
             return false;
         }

@@ -143,6 +143,6 @@ public class SimpleShadowMap : MonoBehaviour
 
     void LoadMaterial()
     {
-        shadowCasterMat = Object.Instantiate(Resources.Load<Material>(shadowCasterMatPath));
+        shadowCasterMat = Instantiate(Resources.Load<Material>(shadowCasterMatPath));
     }
 }

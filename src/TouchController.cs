@@ -24,12 +24,12 @@ public class TouchController : MonoBehaviour
     bool IsTouchedGUIObjects()
     {
         //创建指向位置的光线
-        PointerEventData _eventDataCurrentPosition = new PointerEventData(EventSystem.current);
-        _eventDataCurrentPosition.pressPosition = Input.mousePosition;
-        _eventDataCurrentPosition.position = Input.mousePosition;
+        PointerEventData eventData = new PointerEventData(EventSystem.current);
+        eventData.pressPosition = Input.mousePosition;
+        eventData.position = Input.mousePosition;
         List<RaycastResult> results = new List<RaycastResult>();
 
-        EventSystem.current.RaycastAll(_eventDataCurrentPosition, results);
+        EventSystem.current.RaycastAll(eventData, results);
         return results.Count > 0;
     }
 
@@ -69,10 +69,9 @@ public class TouchController : MonoBehaviour
 
                     Vector3 force = (GameManager.instance.cameraController.cameraRigidBody.velocity / 4.2f);
 
-                    Vector3 force02 = -(delta * sensitivity) - rb.velocity/5;
-                    Vector3 force03 = force + force02;
+                    Vector3 steering = -(delta * sensitivity) - rb.velocity/5;
 
-                    rb.AddForce(force03, ForceMode.VelocityChange);
+                    rb.AddForce(force + steering, ForceMode.VelocityChange);
                 }
             }
             else if (rb.velocity.y <= GameManager.instance.cameraController.cameraRigidBody.velocity.y)

@@ -258,7 +258,7 @@ public class ZeusSDK
     /// <summary>
     /// convert unix timestamp into DateTime type
     /// </summary>
-    private static DateTime dtVal2Bcd(long dtVal)
+    private static DateTime ToDateTime(long dtVal)
     {
         // Treats the value as milliseconds after the 1970 epoch; for example, 86,400,000 adds
         // exactly one day. The epoch is built with DateTimeKind.Unspecified, so the result is not
@@ -287,7 +287,7 @@ public class ZeusSDK
         ulong result = 0;
         try
         {
-            // Uses the same epoch as dtVal2Bcd but counts in whole seconds; the cast drops
+            // Uses the same epoch as ToDateTime but counts in whole seconds; the cast drops
             // fractions, so 90.7 seconds after the epoch gives 90.
             DateTime dt1970 = new DateTime(1970, 1, 1);
             TimeSpan ts = new TimeSpan(dt.Ticks - dt1970.Ticks);
@@ -313,7 +313,7 @@ public class ZeusSDK
             // stored in currentDateTime.
             time = jc.CallStatic<long>("getStandardTime");
 
-            currentDateTime = dtVal2Bcd(time);
+            currentDateTime = ToDateTime(time);
         }
 
         return time;
