@@ -119,26 +119,26 @@ public class ShadowProjector : MonoBehaviour
 
     private void CheckEulerAngle()
     {
-        bool flag = false;
-        GameObject gameObject = GameObject.Find("Scene");
-        if (gameObject)
+        bool found = false;
+        GameObject scene = GameObject.Find("Scene");
+        if (scene)
         {
-            flag = this.CheckEulerAngle(gameObject.transform, "light/Directional Light");
-            if (!flag)
+            found = this.CheckEulerAngle(scene.transform, "light/Directional Light");
+            if (!found)
             {
-                flag = this.CheckEulerAngle(gameObject.transform, "light/Directional light");
+                found = this.CheckEulerAngle(scene.transform, "light/Directional light");
             }
-            if (!flag)
+            if (!found)
             {
-                flag = this.CheckEulerAngle(gameObject.transform, "light/zhuguang");
+                found = this.CheckEulerAngle(scene.transform, "light/zhuguang");
             }
         }
 
-        if (!flag)
+        if (!found)
         {
             // Used when there is no Scene object or none of the three light paths is found under
             // it.
-            base.transform.localEulerAngles = new Vector3(127f, 90f, 0f);
+            transform.localEulerAngles = new Vector3(127f, 90f, 0f);
         }
     }
 
@@ -149,10 +149,10 @@ public class ShadowProjector : MonoBehaviour
             return false;
         }
 
-        Transform transform = root.Find(name);
-        if (transform)
+        Transform light = root.Find(name);
+        if (light)
         {
-            base.transform.eulerAngles = transform.eulerAngles;
+            transform.eulerAngles = light.eulerAngles;
             return true;
         }
         return false;
@@ -160,7 +160,7 @@ public class ShadowProjector : MonoBehaviour
 
     private void Start()
     {
-        this.projector = base.GetComponent<UnityEngine.Projector>();
+        this.projector = GetComponent<UnityEngine.Projector>();
         InitProjector();
         CheckEulerAngle();
     }
