@@ -210,7 +210,7 @@ public class LevelGenerator : MonoBehaviour
                     this.allObstacles.Add(item);
                     item.name = j.ToString();
                     bool isFriend = subColorIndex % 2 == 0;
-                    item.tag = ((!isFriend) ? "Enemy" : "Friend");
+                    item.tag = isFriend ? "Friend" : "Enemy";
                     switch (objectType)
                     {
                         case 1:
@@ -290,7 +290,7 @@ public class LevelGenerator : MonoBehaviour
                             this.allObstacles.Add(item);
                             item.name = j.ToString();
                             bool isFriend = subColorIndex % 2 == 0;
-                            item.tag = ((!isFriend) ? "Enemy" : "Friend");
+                            item.tag = isFriend ? "Friend" : "Enemy";
                             switch (objectType)
                             {
                                 case 1:
@@ -306,7 +306,7 @@ public class LevelGenerator : MonoBehaviour
                             item.transform.Rotate(0f, 0f, angle);
                             item.transform.localScale = scale;
                             item.GetComponent<Rigidbody>().mass *= scale.magnitude;
-                            if ((strArray.Length > 1))
+                            if (strArray.Length > 1)
                             {
                                 string[] DINAMICS = ExtensionMethods.TrimSplit(strArray[1], '|');
                                 float entryTime = ExtensionMethods.ToFloat(DINAMICS[0], "entryTime of L: " + i + " C: " + j + " in CSV: " + this.levelNumber);

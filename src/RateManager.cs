@@ -118,30 +118,11 @@ public class RateManager : MonoBehaviour
 	{
 		string mailTo = "support@studio.example";
 		string subject = MyEscapeURL("Color Bump 3D Support Mail");
-		// A null review, when the field was never finished, counts as empty in Concat, so the
-		// device details are still sent.
-		string body = MyEscapeURL(string.Concat(new object[]
-		{
-			this.review,
-			"\n\n\n",
-			SystemInfo.deviceModel,
-			"\n",
-			SystemInfo.operatingSystem,
-			"\n",
-			Application.systemLanguage,
-			"\nv",
-			Application.version,
-			"\n"
-		}));
-		Application.OpenURL(string.Concat(new string[]
-		{
-			"mailto:",
-			mailTo,
-			"?subject=",
-			subject,
-			"&body=",
-			body
-		}));
+		// A null review, when the field was never finished, counts as empty in the concatenation,
+		// so the device details are still sent.
+		string body = MyEscapeURL(this.review + "\n\n\n" + SystemInfo.deviceModel + "\n" + SystemInfo.operatingSystem + "\n" +
+			Application.systemLanguage + "\nv" + Application.version + "\n");
+		Application.OpenURL("mailto:" + mailTo + "?subject=" + subject + "&body=" + body);
 	}
 
 	private static void setLastDate()
