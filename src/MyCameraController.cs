@@ -52,10 +52,10 @@ public class MyCameraController : MonoBehaviour
             bottomBlock.position = new Vector3(BottomOfCamBox.x, BottomOfCamBox.y + 0.05F, BottomOfCamBox.z);
         }
 
-        RaycastHit hit2;
-        if (Physics.Raycast(mainCam.ScreenPointToRay(new Vector2(mainCam.pixelWidth / 2f, mainCam.pixelHeight)), out hit2))
+        RaycastHit hitTop;
+        if (Physics.Raycast(mainCam.ScreenPointToRay(new Vector2(mainCam.pixelWidth / 2f, mainCam.pixelHeight)), out hitTop))
         {
-            TopDistanceOfCameCenter = hit2.point.y + 6.5f;
+            TopDistanceOfCameCenter = hitTop.point.y + 6.5f;
         }
     }
 }

@@ -34,7 +34,7 @@ public class ZeusSDK
 	/// Holds no usable class name until Init sets it, which is why every bridge call below depends
 	/// on Init having run.
 	/// </summary>
-	private static string JAVA_WECHAT_SDK_CLASS ="";
+	private static string JAVA_SDK_CLASS ="";
 
 	//广告类型
 	public const int NoneAd = 0;//不展示广告
@@ -76,7 +76,7 @@ public class ZeusSDK
 		Debug.Log(Application.identifier);//Android的包名
 		// The class name is built from fixed parts and does not use the application identifier
 		// logged on the line before.
-		JAVA_WECHAT_SDK_CLASS = string.Format("{0}.AresAdInterface", "com.utility.zeus");
+		JAVA_SDK_CLASS = string.Format("{0}.AresAdInterface", "com.utility.zeus");
 
 		// Creates the GameObject that receives native callbacks before any SDK call can trigger
 		// one.
@@ -95,7 +95,7 @@ public class ZeusSDK
 	{
 		// Each bridge method opens and disposes its own Java class handle; nothing is cached
 		// between calls.
-		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
 		{
 			jc.CallStatic("setNativeAdSize", width, height);
 		}
@@ -108,7 +108,7 @@ public class ZeusSDK
 	public static bool hasNativeAd(string eventType)
 	{
 		bool ret = false;
-		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
 		{
 			ret = jc.CallStatic<bool>("hasNativeAd", eventType);
 		}
@@ -117,14 +117,14 @@ public class ZeusSDK
 	}
 
 	public static void hideNativeAd(){
-		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
 		{		
 			jc.CallStatic("hideNativeAd");
 		}	
 	}
 
 	public static void closeNativeAd(){
-		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
 		{		
 			jc.CallStatic("closeNativeAd");
 		}	
@@ -137,7 +137,7 @@ public class ZeusSDK
 	/// <param name="height"></param>
 	public static void showNativeAd(String event_type, int pos_x, int pos_y, int width, int height)
 	{
-		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
 		{		
 			// Position and size are sent exactly as given; no scaling or bounds checking happens
 			// on this side.
@@ -211,7 +211,7 @@ public class ZeusSDK
         if (product == null)
             return;
 
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             //记录一份
             purchaseProduct = product;
@@ -231,7 +231,7 @@ public class ZeusSDK
     /// </summary>
     public static void checkPay()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             // Returns nothing itself; any outcome of the check has to come back through a
             // callback.
@@ -243,7 +243,7 @@ public class ZeusSDK
     /// 点击大厅的自定义图标
     /// </summary>
 	public static void showCustom(){
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {		
             jc.CallStatic("showCustom");
         }
@@ -307,7 +307,7 @@ public class ZeusSDK
     public static long getStandardTime()
     {
         long time = 0;
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             // The native value is returned as a raw millisecond count and is also converted and
             // stored in currentDateTime.
@@ -325,7 +325,7 @@ public class ZeusSDK
 	public static bool showLogin()
     {
         bool open = false;
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             open = jc.CallStatic<bool>("showLogin");
         }
@@ -339,7 +339,7 @@ public class ZeusSDK
     public static bool showGotAward()
     {
         bool open = false;
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             open = jc.CallStatic<bool>("showGotAward");
         }
@@ -353,7 +353,7 @@ public class ZeusSDK
     public static bool showMarket()
     {
         bool open = false;
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             // The native method name here comes from the SWITCH_MARKET constant; elsewhere the
             // name is written inline.
@@ -364,7 +364,7 @@ public class ZeusSDK
     public static bool isGotoMarket = false;
     public static void gotoMarket()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             // The flag is raised before the native call and is never cleared in this class.
             isGotoMarket = true;
@@ -376,7 +376,7 @@ public class ZeusSDK
 
 	public static void useCDKEY()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("useCDKEY");
         }
@@ -387,7 +387,7 @@ public class ZeusSDK
     /// </summary>
     public static void skipQQChat()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("skipQQChat");
         }
@@ -407,7 +407,7 @@ public class ZeusSDK
             Debug.LogError("Please provide valid qq group name");
             return;
         }
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("joinQQGroup", group);
         }
@@ -420,7 +420,7 @@ public class ZeusSDK
     public static bool showState()
     {
         bool open = false;
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             open = jc.CallStatic<bool>("showState");
         }
@@ -436,7 +436,7 @@ public class ZeusSDK
     {
         bool res = true;
 
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             // The native answer replaces the initial true whenever the call completes.
             res = jc.CallStatic<bool>("copyContent", content);
@@ -448,7 +448,7 @@ public class ZeusSDK
 
     public static void GameForum()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("GameForum");
         }
@@ -461,7 +461,7 @@ public class ZeusSDK
             Debug.LogError("Please provide valid phone number");
             return;
         }
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("callPhone", phoneNum);
         }
@@ -478,7 +478,7 @@ public class ZeusSDK
             return;
         }
 
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("purchaseCount", money, productId, num, coin);
         }
@@ -491,7 +491,7 @@ public class ZeusSDK
             Debug.LogError("Please provide valid level name");
             return;
         }
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("startLevel", level);
         }
@@ -505,7 +505,7 @@ public class ZeusSDK
             return;
         }
 
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("failLevel", level);
         }
@@ -519,7 +519,7 @@ public class ZeusSDK
             return;
         }
 
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("finishLevel", level);
         }
@@ -533,7 +533,7 @@ public class ZeusSDK
             return;
         }
 
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("submit", eventId);
         }
@@ -545,7 +545,7 @@ public class ZeusSDK
     /// </summary>
     public static void submitThreeParam(string eventId, string section, string event_type)
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("submitThreeParam", eventId, section, event_type);
         }
@@ -553,7 +553,7 @@ public class ZeusSDK
 
     public static void submitFourParam(string eventId, string section, string value, int count)
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("submitFourParam", eventId, section, value, count);
         }
@@ -569,7 +569,7 @@ public class ZeusSDK
     public static bool includeAD()
     {
         bool include = false;
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             include = jc.CallStatic<bool>("includeAD");
         }
@@ -583,7 +583,7 @@ public class ZeusSDK
     public static bool showADTip()
     {
         bool show = false;
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             show = jc.CallStatic<bool>("showADTip");
         }
@@ -597,7 +597,7 @@ public class ZeusSDK
     /// <param name="isBottom"></param>
     public static void showBannerAd(String eventtype = "main", bool isBottom = false)
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             if (isBottom)
             {
@@ -617,7 +617,7 @@ public class ZeusSDK
     /// </summary>
     public static void closeBannerAD()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("closeBannerAD");
         }
@@ -635,7 +635,7 @@ public class ZeusSDK
             return;
         }
 
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("openInterstitialAD", eventtype);
         }
@@ -646,7 +646,7 @@ public class ZeusSDK
     /// </summary>
     public static void closeInterstitialAD()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("closeInterstitialAD");
         }
@@ -666,7 +666,7 @@ public class ZeusSDK
 			Debug.LogError("Please provide valid event type");
 			return index;
 		}
-		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
 		{
 			index = jc.CallStatic<int>("hasAwardVideoAD",eventtype);
 		}
@@ -686,7 +686,7 @@ public class ZeusSDK
 			Debug.LogError ("Please provide valid event type");
 			return isFree;
 		}
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             isFree = jc.CallStatic<bool>("openAwardVideoAD", eventtype);
         }
@@ -698,7 +698,7 @@ public class ZeusSDK
     /// </summary>
     public static void closeAwardVideoAD()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("closeAwardVideoAD");
         }
@@ -715,7 +715,7 @@ public class ZeusSDK
             Debug.LogError("Please provide valid url");
             return;
         }
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("share", url);
         }
@@ -726,7 +726,7 @@ public class ZeusSDK
     /// </summary>
     public static void exitSdk()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("exit");
         }
@@ -739,7 +739,7 @@ public class ZeusSDK
     public static bool showPurchaseButton()
     {
         bool open = false;
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             open = jc.CallStatic<bool>("showPurchaseButton");
         }
@@ -757,7 +757,7 @@ public class ZeusSDK
         // Starts as true, but the native answer replaces it whenever the call completes. Pass one
         // of the SWITCH_ constants below as the key.
         bool isOpen = true;
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             isOpen = jc.CallStatic<bool>("switchState", switchType);
         }
@@ -812,7 +812,7 @@ public class ZeusSDK
     public static bool hasInterstitialAd(String eventType)
     {
         bool has = false;
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             // Asks about a specific event type; showIntersitialVideoAD below takes the same kind
             // of key.
@@ -826,7 +826,7 @@ public class ZeusSDK
     /// </summary>
     public static void showIntersitialVideoAD(String eventType)
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+        using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
         {
             jc.CallStatic("openIntersitialVideoAD",eventType);
         }
@@ -837,7 +837,7 @@ public class ZeusSDK
     /// 
     /// </summary>
 	public static void GotoLeisureGameSubject(){
-		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
 		{
 			jc.CallStatic("GotoLeisureGameSubject");
 		}
@@ -848,7 +848,7 @@ public class ZeusSDK
     /// </summary>
 	public static string GetChannelName(){
 		String channelName = "";
-		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_WECHAT_SDK_CLASS))
+		using (AndroidJavaClass jc = new AndroidJavaClass(JAVA_SDK_CLASS))
 		{
 			channelName = jc.CallStatic<string>("GetChannelName");
 		}		
