@@ -1,4 +1,4 @@
-// The gameplay jobs of issue #4 (boot, level build, run, steer, progress, game over, hole, continue,
+// The gameplay (boot, level build, run, steer, progress, game over, hole, continue,
 // restart, finish, colour gate, glass, moving blocks), each played the way the example plays it.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Menu, SDK and tool jobs (issue #5, jobs 14-27 of DESIGN.md), each played through the example's Runner.
+// Menu, SDK and tool features, each played through the example's Runner.
 using System;
 using System.Collections.Generic;
 using System.Linq;
