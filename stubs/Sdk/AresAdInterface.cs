@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using LitJson;
 
 namespace com.utility.zeus
 {
@@ -39,29 +40,8 @@ namespace com.utility.zeus
             Console.WriteLine(line);
         }
 
-        static string Quote(string s)
-        {
-            if (s == null) return "null";
-            var sb = new StringBuilder("\"");
-            foreach (char c in s)
-            {
-                switch (c)
-                {
-                    case '"': sb.Append("\\\""); break;
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    default:
-                        if (c < 0x20) sb.Append("\\u").Append(((int)c).ToString("x4"));
-                        else sb.Append(c);
-                        break;
-                }
-            }
-            return sb.Append('"').ToString();
-        }
-
-        static string Msg(int errcode, string errmsg) => "{\"errcode\":" + errcode + ",\"errmsg\":" + Quote(errmsg) + "}";
+        static string Msg(int errcode, string errmsg) =>
+            JsonMapper.ToJson(new Dictionary<string, object> { ["errcode"] = errcode, ["errmsg"] = errmsg });
 
         static void Send(string method, string message) => UnityEngine.Host.UnitySendMessage(Receiver, method, message);
 
@@ -77,8 +57,8 @@ namespace com.utility.zeus
         {
             Record("pay", num, price, productId, productName, productDesc);
             if (!paid) { Send("onAresPay", Msg(11, "payment failed: no billing service on this device")); return; }
-            string fpay = "{\"productId\":" + Quote(productId) + ",\"productName\":" + Quote(productName) + ",\"productDesc\":" + Quote(productDesc)
-                + ",\"buyNum\":" + num + ",\"price\":" + price + "}";
+            string fpay = JsonMapper.ToJson(new Dictionary<string, object>
+                { ["productId"] = productId, ["productName"] = productName, ["productDesc"] = productDesc, ["buyNum"] = num, ["price"] = price });
             Send("onAresPay", Msg(10, fpay));
         }
 
