@@ -13,7 +13,6 @@ public class MenuTests : GameTest
     static IEnumerable<string> Calls => AresAdInterface.calls.Select(c => c.Replace("[sdk] ", ""));
     static int Sdk(string call) => Calls.Count(c => c.StartsWith(call));
 
-    // 14
     [Fact]
     public void SettingsButtonPlaysTheButtonTweensForwardThenBackward()
     {
@@ -36,7 +35,6 @@ public class MenuTests : GameTest
         Assert.True(completed);
     }
 
-    // 14
     [Fact]
     public void SoundAndVibrationButtonsToggleTheirSettings()
     {
@@ -62,7 +60,6 @@ public class MenuTests : GameTest
         Assert.Empty(MMVibrationManager.played);
     }
 
-    // 15
     [Fact]
     public void RemoveAdsPurchaseIsRefusedByTheBillingAndCanBeTriedAgain()
     {
@@ -84,7 +81,6 @@ public class MenuTests : GameTest
         Assert.Equal(LocalizationManager.PayNotEnable, UI.tips.txt.text);
     }
 
-    // 15
     [Fact]
     public void APaidRemoveAdsPurchaseSavesNoAdsAndHidesTheButton()
     {
@@ -97,7 +93,6 @@ public class MenuTests : GameTest
         Assert.Equal(1, Sdk("purchaseCount 6 1 1 0"));
     }
 
-    // 16
     [Fact]
     public void FiveStarsOpensTheMarketAndLeisureShowsOnlyOnOppo()
     {
@@ -116,7 +111,6 @@ public class MenuTests : GameTest
         Assert.False(UI.btns.btn_leisure.gameObject.activeSelf);
     }
 
-    // 17
     [Fact]
     public void BannerCyclesAndBacksOffEachTimeThePlayerClosesIt()
     {
@@ -141,7 +135,6 @@ public class MenuTests : GameTest
         Assert.Equal(4, Sdk("openBannerADBottom"));
     }
 
-    // 17
     [Fact]
     public void NoActionInterstitialShowsThirtySecondsAfterTheLastTouchWhenNotRunning()
     {
@@ -157,7 +150,6 @@ public class MenuTests : GameTest
         Assert.Equal(1, Sdk("openInterstitialAD noaction"));
     }
 
-    // 17
     [Fact]
     public void SwitchInAdPausesOnlyARunningGame()
     {
@@ -171,7 +163,6 @@ public class MenuTests : GameTest
         Assert.Equal(0f, Time.timeScale);
     }
 
-    // 17
     [Fact]
     public void RestartPanelShowsTheNativeAdOnceTheSdkIsUpAndHidesItOnRestart()
     {
@@ -187,7 +178,6 @@ public class MenuTests : GameTest
         Assert.True(GameManager.isReady);
     }
 
-    // 18
     [Fact]
     public void ResumingTheAppPausesTheRunUntilTheTap()
     {
@@ -208,7 +198,6 @@ public class MenuTests : GameTest
         Assert.True(Game.cameraController.transform.position.y > y);
     }
 
-    // 19
     [Fact]
     public void RatePopupShowsOnRestartAtLevelThreeAndTakesTheRating()
     {
@@ -266,7 +255,6 @@ public class MenuTests : GameTest
         }
     }
 
-    // 20
     [Fact]
     public void BuildModeLoadsCustomLevelsAndTakesItsInputs()
     {
@@ -305,7 +293,6 @@ public class MenuTests : GameTest
         Assert.Null(GameObject.Find("pnl_build"));
     }
 
-    // 21
     [Fact]
     public void LogPanelAddsColouredRowsAndItsButtonSlidesTheList()
     {
@@ -323,7 +310,6 @@ public class MenuTests : GameTest
         Assert.InRange(list.position.x, -1f, 1f);
     }
 
-    // 21
     [Fact]
     public void OutsideADebugBuildTheLogPanelAndLoggerAreOff()
     {
@@ -334,7 +320,6 @@ public class MenuTests : GameTest
         Assert.Null(GameObject.Find("btn_log"));
     }
 
-    // 22
     [Fact]
     public void FpsLabelIsDrawnEachFrame()
     {
@@ -342,7 +327,6 @@ public class MenuTests : GameTest
         Assert.Equal("20.0 ms (50 fps)", Assert.Single(Host.guiLabels));
     }
 
-    // 23
     [Fact]
     public void ShadowMapCreatesItsCameraUnderTheBaseParentAndSetsTheShaderGlobals()
     {
@@ -358,7 +342,6 @@ public class MenuTests : GameTest
         Assert.NotEqual(Matrix4x4.identity, Shader.GetGlobalMatrix("_WorldToShadow"));
     }
 
-    // 24
     [Fact]
     public void CdKeyIsRefusedUnlessTheSdkAcceptsItForFiveRevives()
     {
@@ -378,7 +361,6 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { true, true, true, true, true, false }, Enumerable.Range(0, 6).Select(_ => AdManager.instance.hasReviveTime));
     }
 
-    // 25
     [Theory]
     [InlineData(SystemLanguage.ChineseSimplified, "欢迎进入游戏", "关卡 1", "滑动开始\n避开不同色的障碍", "继续", "不用了, 谢谢", "是否继续 ?", "最佳记录：0")]
     [InlineData(SystemLanguage.ChineseTraditional, "欢迎进入游戏", "关卡 1", "滑动开始\n避开不同色的障碍", "继续", "不用了, 谢谢", "是否继续 ?", "最佳记录：0")]
@@ -397,7 +379,6 @@ public class MenuTests : GameTest
         Assert.Equal(best, UI.txts.txt_continueBest.text);
     }
 
-    // 26
     [Fact]
     public void EveryZeusSdkCallReachesTheNativeSideAndReturnsItsAnswer()
     {
@@ -465,7 +446,6 @@ public class MenuTests : GameTest
         Assert.True(Host.quitRequested);
     }
 
-    // 26
     [Fact]
     public void BridgeGuardsLogAndSkipEmptyValues()
     {
@@ -489,7 +469,6 @@ public class MenuTests : GameTest
         Assert.Equal(11, errors.Count);
     }
 
-    // 26
     [Fact]
     public void AnalyticsCarryTheLowEndSuffixOnALowEndDevice()
     {
@@ -503,7 +482,6 @@ public class MenuTests : GameTest
         Assert.DoesNotContain(Calls, c => c.EndsWith("_H") || c == "submit high_device_model");
     }
 
-    // 27
     [Fact]
     public void FieldHelpersCarryTheBallAndRemoveWhatLeavesTheField()
     {
