@@ -161,8 +161,7 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = target.localScale;
-            return new Tweener(target, duration, t => target.localScale =
-                new Vector3(Lerp(from.x, endValue.x, t), Lerp(from.y, endValue.y, t), Lerp(from.z, endValue.z, t)));
+            return new Tweener(target, duration, t => target.localScale = Vector3.Lerp(from, endValue, t));
         }
 
         public static Tweener DOColor(this Graphic target, Color endValue, float duration)
